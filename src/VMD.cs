@@ -230,27 +230,3 @@ class VMD
         Header = new VMD_Header(strModelName);
     }
 }
-
-/***************
- * VMD_Morph_Pattern
- **************/
-class VMD_Morph_Pattern : VMD_Morph
-{
-    /// <summary>
-    /// Tick is measured in music ticks, and the Frame inherited from VMD_Frame is measured in
-    /// animation frames.
-    /// </summary>
-    public Int32 Tick;
-    public Int32 TickShift;
-    public Int32 MuteFrame;
-    /// <summary>
-    /// Patterns link into a singly linked chain, and the last one has Next left null.
-    /// </summary>
-    public VMD_Morph_Pattern Next;
-
-    public VMD_Morph_Pattern()
-    {
-        // By default a pattern is not shifted from its tick.
-        TickShift = 0;
-    }
-}

@@ -119,7 +119,7 @@ namespace MetMotMk
 
 				}
 				timeline = new TimeLine();
-				timeline.smf = new MetMotMk.SMF.File();
+				timeline.smf = new SMF.File();
 				frmTimeLine = new TimeLineForm();
 				frmTimeLine.MdiParent = this;
 				frmTimeLine.config = config;
@@ -173,7 +173,7 @@ namespace MetMotMk
 		private void InitializeComponent()
 		{
 			System.Windows.Forms.ToolStripItem[] menuItemFileChildren;
-			System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(Form1));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 			this.menuStripMain = new System.Windows.Forms.MenuStrip();
@@ -1359,7 +1359,7 @@ namespace MetMotMk
 				 this.Text = "Metronome Motion Maker - " +"新規プロジェクト";
 
 				timeline = new TimeLine();
-				timeline.smf = new MetMotMk.SMF.File();
+				timeline.smf = new SMF.File();
 				timeline.smf.Filename = null;
 				timeline.smf.Header.DeltaTime = dlg.DeltaTime;
 				timeline.smf.Header.Format = 1;
@@ -1369,12 +1369,12 @@ namespace MetMotMk
 				int maxtick = 0;
 				switch (dlg.TimeUnit)
 				{
-					case ProjectTimeUnit.Minute:
+					case ProjectTimeUnit.Time:
 						// Minutes × BPM quarter notes, plus the seconds part scaled by /60. The
 						// integer division truncates any partial tick.
 						maxtick = (timeline.smf.Header.DeltaTime * dlg.Tempo * dlg.Minutes) + (timeline.smf.Header.DeltaTime * dlg.Tempo * dlg.Seconds / 60);
 						break;
-					case ProjectTimeUnit.Measure:
+					case ProjectTimeUnit.Measures:
 						 maxtick = dlg.Measures * timeline.smf.MinTick;
 						break;
 					default: //Frame
@@ -1610,7 +1610,7 @@ namespace MetMotMk
 					// Only the first three of the nine arguments are used by the format string.
 					// The others are ignored by String.Format.
 					sw.WriteLine("      <Step Measure=\"{0}\" Beat=\"{1}\" Tick=\"{2}\"/>",args);
-					if(p.Type == Pattern.Types.VPD)
+					if(p.Type == Patterns.Type.VPD)
 					{
 						sw.WriteLine("      <VPD Name=\"{0}\">",p.vpd.FileName);
 						for(int k=0;k<p.vpd.Poses.Count;k++)
@@ -1926,10 +1926,10 @@ namespace MetMotMk
 				webRequest = WebRequest.Create( appver.URL ) as HttpWebRequest;
 				switch(config.Version.ProxySetting)
 				{
-					case Option.Proxy.Settings.None:
+					case Option.Proxy.Settings.NOT_USE:
 						webRequest.Proxy = null;
 						break;
-					case Option.Proxy.Settings.Default:
+					case Option.Proxy.Settings.AUTO_DETECT:
 						webRequest.Proxy = HttpWebRequest.DefaultWebProxy;
 						break;
 					default:
@@ -1987,11 +1987,11 @@ namespace MetMotMk
 		{
 			DateTime today = System.DateTime.Now;
 
-			if(config.Version.Frequency == Option.VersionCheck.Frequency.EveryTime ||
+			if(config.Version.Frequency == Option.VersionCheck.Frequency.EVERY_TIME ||
 				(
-				(config.Version.Frequency == Option.VersionCheck.Frequency.Everyday ||
-				config.Version.Frequency == Option.VersionCheck.Frequency.Weekly ||
-				config.Version.Frequency == Option.VersionCheck.Frequency.Monthly)
+				(config.Version.Frequency == Option.VersionCheck.Frequency.EVERY_DAY ||
+				config.Version.Frequency == Option.VersionCheck.Frequency.EVERY_WEEK ||
+				config.Version.Frequency == Option.VersionCheck.Frequency.EVERY_MONTH)
 				&& today >= config.Version.NextCheckDate
 				))
 			{

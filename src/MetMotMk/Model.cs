@@ -29,12 +29,12 @@ namespace MetMotMk
         // VMD出力
         public void SaveVMD( string f )
         {
-            VMD.Bone Bone;
+            MMD.VMD.Bone Bone;
             Pose Pose;
             Pattern Pattern;
             int p, i, r;
             SMF.Position bgen, endpos;
-            VMD.Item Vmd = null;
+            MMD.VMD.Item Vmd = null;
 
             Pattern = null;
             Pose = null;
@@ -43,7 +43,7 @@ namespace MetMotMk
             Bone = null;
 
             // 初期化
-            Vmd = new VMD.Item( Name.ToString() );
+            Vmd = new MMD.VMD.Item( Name.ToString() );
 
             // パターンリストを読み込む
             for( i = 0; i < Patterns.Count; i++ )
@@ -72,7 +72,7 @@ namespace MetMotMk
                         for( r = 1; r <= Pattern.Repeat; r++ )
                         {
                             // 始点
-                            Bone = new VMD.Bone();
+                            Bone = new MMD.VMD.Bone();
                             Bone.SetName( Pose.Name.ToString() );
                             // The frame shift is added to each key as it is written, in addition
                             // to the tick shift already in bgen; a negative total wraps when cast
@@ -90,7 +90,7 @@ namespace MetMotMk
                             // 長くする場合は終点も
                             if( Pattern.NoLength == false )
                             {
-                                Bone = new VMD.Bone();
+                                Bone = new MMD.VMD.Bone();
                                 Bone.SetName( Pose.Name.ToString() );
                                 Bone.FrameNo = ( uint )( endpos.Frame + Pattern.End.ShiftFrame );
                                 Bone.Pose.Trans.X = Pose.Trans.X;

@@ -111,8 +111,7 @@ namespace MetMotMk
 		// 拍子の分母
 		public int BeatDD
 		{
-			// These values are never assigned here, so each reads 0 until something sets the
-			// backing field.
+			// btnOk_Click sets this and the values below from the controls.
 			get { return m_BeatDD; }
 		}
 
@@ -547,6 +546,63 @@ namespace MetMotMk
 			if (((e.KeyChar >= ' ') && (e.KeyChar < '0')) || (e.KeyChar > '9'))
 			{ // 0～9以外を無視
 				e.KeyChar = (char)0;
+			}
+		}
+
+		// [OK]ボタンを押した時
+		private void btnOk_Click(object sender, System.EventArgs e)
+		{
+			// 選んだ単位で使う欄と分解能。空か0ならば、どれかを知らせて閉じない
+			TextBox[] fields;
+			Label[] names;
+			switch( this.TimeUnit )
+			{
+				case ProjectTimeUnit.Time:
+					fields = new TextBox[] { this.txtMinutes, this.txtSeconds, this.txtDeltaTime };
+					names = new Label[] { this.lblMinutes, this.lblSeconds, this.lblDeltaTime };
+					break;
+				case ProjectTimeUnit.Measures:
+					fields = new TextBox[] { this.txtMeasures, this.txtDeltaTime };
+					names = new Label[] { this.lblMeasures, this.lblDeltaTime };
+					break;
+				default:
+					fields = new TextBox[] { this.txtFrames, this.txtDeltaTime };
+					names = new Label[] { this.lblFrames, this.lblDeltaTime };
+					break;
+			}
+			int[] values = new int[fields.Length];
+			for( int i = 0; i < fields.Length; i++ )
+			{
+				int.TryParse( fields[i].Text, out values[i] );
+			}
+			for( int i = 0; i < fields.Length; i++ )
+			{
+				// 分と秒は合わせて長さになるので、片方は0でもよい
+				bool zero = ( this.TimeUnit == ProjectTimeUnit.Time && i < 2 ) ? values[0] + values[1] == 0 : values[i] == 0;
+				if( fields[i].Text == "" || zero )
+				{
+					MessageBox.Show( names[i].Text.TrimEnd('：') + "を入力してください。", this.Text );
+					this.DialogResult = DialogResult.None;
+					return;
+				}
+			}
+
+			m_BeatNN = (int)this.updownBeatNN.Value;
+			m_BeatDD = int.Parse( (string)this.cmbBeatDD.SelectedItem );
+			m_Tempo = (int)this.updownTempo.Value;
+			m_DeltaTime = values[values.Length - 1];
+			switch( this.TimeUnit )
+			{
+				case ProjectTimeUnit.Time:
+					m_Minutes = values[0];
+					m_Seconds = values[1];
+					break;
+				case ProjectTimeUnit.Measures:
+					m_Measures = values[0];
+					break;
+				default:
+					m_Frames = values[0];
+					break;
 			}
 		}
 

@@ -1594,22 +1594,22 @@ namespace MetMotMk
 			// Any value not listed leaves the radio buttons and the X/Y boxes as they were.
 			switch (config.Window.Pos)
 			{
-				case Option.WindowStates.Type.DEFAULT:
+				case Option.WindowStates.Type.Default:
 					radioPosDefault.Checked = true;
 					txtPosX.Enabled = false;
 					txtPosY.Enabled = false;
 					break;
-				case Option.WindowStates.Type.EXIT:
+				case Option.WindowStates.Type.LastExit:
 					radioPosExit.Checked = true;
 					txtPosX.Enabled = false;
 					txtPosY.Enabled = false;
 					break;
-				case Option.WindowStates.Type.PRESENT:
+				case Option.WindowStates.Type.Current:
 					radioPosPresent.Checked = true;
 					txtPosX.Enabled = false;
 					txtPosY.Enabled = false;
 					break;
-				case Option.WindowStates.Type.SET:
+				case Option.WindowStates.Type.Fixed:
 					radioPosSet.Checked = true;
 					txtPosX.Enabled = true;
 					txtPosY.Enabled = true;
@@ -1617,22 +1617,22 @@ namespace MetMotMk
 			}
 			switch (config.Window.Size)
 			{
-				case Option.WindowStates.Type.DEFAULT:
+				case Option.WindowStates.Type.Default:
 					radioSizeDefault.Checked = true;
 					txtSizeWidth.Enabled = false;
 					txtSizeHeight.Enabled = false;
 					break;
-				case Option.WindowStates.Type.EXIT:
+				case Option.WindowStates.Type.LastExit:
 					radioSizeExit.Checked = true;
 					txtSizeWidth.Enabled = false;
 					txtSizeHeight.Enabled = false;
 					break;
-				case Option.WindowStates.Type.PRESENT:
+				case Option.WindowStates.Type.Current:
 					radioSizePresent.Checked = true;
 					txtSizeWidth.Enabled = false;
 					txtSizeHeight.Enabled = false;
 					break;
-				case Option.WindowStates.Type.SET:
+				case Option.WindowStates.Type.Fixed:
 					radioSizeSet.Checked = true;
 					txtSizeWidth.Enabled = true;
 					txtSizeHeight.Enabled = true;
@@ -1753,6 +1753,100 @@ namespace MetMotMk
 					break;
 			}
 			UpdateControls();
+		}
+
+		/// <summary>
+		/// Copies the controls back into config, the reverse of UpdateControls. A folder that
+		/// CheckDirectory finds wrong is reported and the dialog stays open.
+		/// </summary>
+		private void btnOk_Click(object sender, System.EventArgs e)
+		{
+			TextBox[] folders;
+			string	message;
+
+			if (chkVPDVMD.Checked)
+			{
+				folders = new TextBox[] { txtProject, txtPattern, txtMIDI, txtMMD, txtPose, txtMotion, txtModel };
+			}
+			else
+			{
+				folders = new TextBox[] { txtProject, txtPattern, txtMIDI, txtMMD };
+			}
+			foreach (TextBox folder in folders)
+			{
+				message = CheckDirectory(folder.Text);
+				if (message != "")
+				{
+					MessageBox.Show(message, "オプション");
+					this.DialogResult = DialogResult.None;
+					return;
+				}
+			}
+
+			config.Path.Project			= txtProject.Text;
+			config.Path.Pattern			= txtPattern.Text;
+			config.Path.MIDI			= txtMIDI.Text;
+			config.Path.MMD_UserFile	= txtMMD.Text;
+			config.Path.ExplicitPath	= chkVPDVMD.Checked;
+			config.Path.MMD_Pose		= txtPose.Text;
+			config.Path.MMD_Motion		= txtMotion.Text;
+			config.Path.MMD_Model		= txtModel.Text;
+
+			config.Edit.OnGrid			= chkOnGrid.Checked;
+			config.Edit.Grid			= cmbGrid.SelectedIndex;
+			config.Edit.GridClickOnLine	= radioOnLine.Checked;
+			config.Edit.ShowModel		= chkEditModel.Checked;
+			config.Edit.ModelName		= txtEditModel.Text;
+			config.Edit.DefaultModelHeight = (int) updownDefaultModelHeight.Value;
+			config.Edit.DnDScrollWait	= (double) updownDnDScrollWait.Value;
+
+			config.Window.Pos	= WindowState(radioPosDefault, radioPosExit, radioPosPresent);
+			config.Window.Size	= WindowState(radioSizeDefault, radioSizeExit, radioSizePresent);
+			config.Window.Left	= Number(txtPosX.Text, config.Window.Left);
+			config.Window.Top	= Number(txtPosY.Text, config.Window.Top);
+			config.Window.Width	= Number(txtSizeWidth.Text, config.Window.Width);
+			config.Window.Height = Number(txtSizeHeight.Text, config.Window.Height);
+			config.Window.MDIChildMaximized = chkMaximize.Checked;
+
+			if (radioCheckManually.Checked)
+				config.Version.Frequency = Option.VersionCheck.Frequency.MANUAL;
+			else if (radioCheckEveryTime.Checked)
+				config.Version.Frequency = Option.VersionCheck.Frequency.EVERY_TIME;
+			else if (radioCheckEveryDay.Checked)
+				config.Version.Frequency = Option.VersionCheck.Frequency.EVERY_DAY;
+			else if (radioCheckEveryWeek.Checked)
+				config.Version.Frequency = Option.VersionCheck.Frequency.EVERY_WEEK;
+			else
+				config.Version.Frequency = Option.VersionCheck.Frequency.EVERY_MONTH;
+			config.Version.NextDayOfWeek = (DayOfWeek) cmbDayOfWeek.SelectedIndex;
+			config.Version.NextDay = cmdDayOfMonth.SelectedIndex + 1;
+
+			if (radioNoProxy.Checked)
+				config.Version.ProxySetting = Option.Proxy.Settings.NOT_USE;
+			else if (radioAutoProxy.Checked)
+				config.Version.ProxySetting = Option.Proxy.Settings.AUTO_DETECT;
+			else
+				config.Version.ProxySetting = Option.Proxy.Settings.MANUAL;
+			config.Version.ProxyHost = txtProxyHost.Text;
+			config.Version.ProxyPort = Number(txtProxyPort.Text, config.Version.ProxyPort);
+		}
+
+		private static Option.WindowStates.Type WindowState(RadioButton byDefault, RadioButton lastExit, RadioButton current)
+		{
+			if (byDefault.Checked)
+				return Option.WindowStates.Type.Default;
+			if (lastExit.Checked)
+				return Option.WindowStates.Type.LastExit;
+			if (current.Checked)
+				return Option.WindowStates.Type.Current;
+			return Option.WindowStates.Type.Fixed;
+		}
+
+		// 数字の欄：読めなければ元の値のまま
+		private static int Number(string text, int current)
+		{
+			int value;
+			return int.TryParse(text, out value) ? value : current;
 		}
 
 		private string CheckDirectory(string path)

@@ -19,8 +19,8 @@ namespace MetMotMk
         public int                      Repeat;     // 繰り返し回数
         public SMF.Position             Step;       // 繰り返すときに加算すればいい位置
 
-        public VPD.Item                 vpd;        // VPD用ポーズ
-        public VMD.Item                 vmd;        // VMD用モーション
+        public MMD.VPD.Item                 vpd;        // VPD用ポーズ
+        public MMD.VMD.Item                 vmd;        // VMD用モーション
 
         public PatternBuffer            Patterns;
 
@@ -37,9 +37,9 @@ namespace MetMotMk
         public Pattern()
         {
             ModelName = new MMD.String( "" );
-            vpd = new VPD.Item();
+            vpd = new MMD.VPD.Item();
             vpd.ModelName = new MMD.String("");
-            vmd = new VMD.Item();
+            vmd = new MMD.VMD.Item();
             vmd.Header.ModelName = new MMD.String( "" );
             Patterns = new PatternBuffer();
 

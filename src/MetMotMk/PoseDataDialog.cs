@@ -121,7 +121,7 @@ namespace MetMotMk
 			this.pattern = new Pattern();
 			// OK stays disabled until a pose file has been read and listed, so a pattern cannot be
 			// accepted without pose data.
-			this.pattern.Type = MetMotMk.Patterns.Type.PoseData;
+			this.pattern.Type = MetMotMk.Patterns.Type.VPD;
 		}
 
 		/// <summary>

@@ -321,7 +321,7 @@ namespace MetMotMk
 			form1.RevertMergeToolbar(this.toolTimeLine);
 		}
 
-		private void Exec(MetMotMk.Editor.Operation op)
+		private void Exec(Editor.Operation op)
 		{
 			MetMotMk.Form1 form1 = null;
 			form1 = (MetMotMk.Form1)System.Windows.Forms.Application.OpenForms["Form1"];
@@ -1658,7 +1658,7 @@ namespace MetMotMk
 							// The clip height is cut at the lane bottom so a pattern taller than
 							// its lane does not paint into the next lane. The +1 keeps the border
 							// line inside the clip.
-							g.SetClip(new Rectangle(pattern.Left, pattern.Top, pattern.Width+1, pattern.Bottom>model.Bottom?model.Bottom-pattern.Top:pattern.Height+1));
+							g.SetClip(new System.Drawing.Rectangle(pattern.Left, pattern.Top, pattern.Width+1, pattern.Bottom>model.Bottom?model.Bottom-pattern.Top:pattern.Height+1));
 							g.FillRectangle( patternColor.BackBrush, pattern.Left, pattern.Top, pattern.Width, pattern.Height );
 							pos = new SMF.Position(timeline.smf);
 							pos.GlobalTick = pattern.Begin.GlobalTick;

@@ -81,6 +81,216 @@ namespace SMF
         }
 
         /// <summary>
+        /// Reads a Standard MIDI File: the header, each track's events, then the tempo and beat
+        /// tables. A file that is not a Standard MIDI File, or is cut short, throws.
+        /// </summary>
+        public void Open(string filename)
+        {
+            this.m_bytData = System.IO.File.ReadAllBytes(filename);
+            this.m_nBytesRead = this.m_bytData.Length;
+            this.Filename = filename;
+            this.MoveFirst();
+            if (this.ReadChunkType() != Header.Type)
+            {
+                throw new Exception("スタンダードMIDIファイルではありません。");
+            }
+            int headerEnd = this.ReadNumber(4);
+            headerEnd += this.m_nPos;
+            this.Header.Format = this.ReadNumber(2);
+            this.Header.Tracks = this.ReadNumber(2);
+            this.Header.DeltaTime = this.ReadNumber(2);
+            this.m_nPos = headerEnd;
+
+            this.Tracks = new Track[this.Header.Tracks];
+            this.m_nTrackPos = new int[this.Header.Tracks];
+            int nTrack = 0;
+            while (nTrack < this.Header.Tracks)
+            {
+                // Chunks of other types are passed over.
+                string type = this.ReadChunkType();
+                int length = this.ReadNumber(4);
+                if (this.m_nPos + length > this.m_nBytesRead)
+                {
+                    throw new Exception(CutShort);
+                }
+                if (type == Track.Type)
+                {
+                    this.Tracks[nTrack] = new Track();
+                    this.Tracks[nTrack].Pos = this.m_nPos;
+                    this.Tracks[nTrack].Length = length;
+                    try
+                    {
+                        this.ReadEvents(nTrack);
+                    }
+                    catch (IndexOutOfRangeException)
+                    {
+                        // A variable-length number that runs on past the end of the file.
+                        throw new Exception(CutShort);
+                    }
+                    nTrack++;
+                }
+                this.m_nPos += length;
+            }
+            this.CalcTables();
+        }
+
+        /// <summary>
+        /// Derives from the tracks' events the tempo and beat tables, the first beat, one bar of
+        /// it (MinTick) and the song's end: the latest end-of-track tick, which the last tempo
+        /// entry marks on that track. The MIDI defaults of 120 and 4/4 stand at tick 0 where the
+        /// song sets none there.
+        /// </summary>
+        public void CalcTables()
+        {
+            var tempos = new System.Collections.Generic.List<TempoChange>();
+            var beats = new System.Collections.Generic.List<BeatChange>();
+            int end = 0;
+            int endTrack = 0;
+            for (int t = 0; t < this.Tracks.Length; t++)
+            {
+                foreach (Event ev in this.Tracks[t].Events)
+                {
+                    if (ev.status == 0x51 && ev.Data.Length >= 3)
+                    {
+                        TempoChange tc = new TempoChange();
+                        tc.Tick = ev.GlobalTick;
+                        tc.Track = t;
+                        tc.Tempo = 60000000.0 / ((ev.Data[0] << 16) | (ev.Data[1] << 8) | ev.Data[2]);
+                        tempos.Add(tc);
+                    }
+                    else if (ev.status == 0x58 && ev.Data.Length >= 4)
+                    {
+                        Beat beat = new Beat();
+                        beat.SetBeat(ev.Data[0], 1 << ev.Data[1], ev.Data[2], ev.Data[3]);
+                        beats.Add(new BeatChange(beat, ev.GlobalTick));
+                    }
+                    else if (ev.status == 0x2F && ev.GlobalTick >= end)
+                    {
+                        end = ev.GlobalTick;
+                        endTrack = t;
+                    }
+                }
+            }
+            // OrderBy keeps events of the same tick in file order.
+            tempos = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(tempos, tc => tc.Tick));
+            beats = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(beats, bc => bc.Tick));
+            if (tempos.Count == 0 || tempos[0].Tick > 0)
+            {
+                TempoChange tc = new TempoChange();
+                tc.Tempo = 120.0;
+                tempos.Insert(0, tc);
+            }
+            if (beats.Count == 0 || beats[0].Tick > 0)
+            {
+                Beat beat = new Beat();
+                beat.SetBeat(4, 4, 24, 8);
+                beats.Insert(0, new BeatChange(beat, 0));
+            }
+            TempoChange last = new TempoChange();
+            last.Tick = end;
+            last.Track = endTrack;
+            last.Tempo = tempos[tempos.Count - 1].Tempo;
+            tempos.Add(last);
+
+            this.TempoChanges = new ArrayList(tempos);
+            this.BeatChanges = new ArrayList(beats);
+            this.beat_1st = beats[0].BeatInfo.Copy();
+            this.MinTick = this.Header.DeltaTime * this.beat_1st.nn * 4 / this.beat_1st.dd;
+            this.MaxTick = end;
+            this.CalcMeasureAtBeatTable();
+            this.CalcFrameAtTempoTable();
+        }
+
+        /// <summary>
+        /// Reads one track's events from its first data byte to its end, with running status.
+        /// </summary>
+        private void ReadEvents(int nTrack)
+        {
+            int tick = 0;
+            int running = 0;
+            this.MoveFirst(nTrack);
+            while (!this.EOF(nTrack))
+            {
+                Event ev = new Event();
+                ev.DeltaTime = this.ReadVariableLengthData(nTrack);
+                tick += ev.DeltaTime;
+                ev.GlobalTick = tick;
+                int status = this.ReadTrackByte(nTrack);
+                if (status < 0x80)
+                {
+                    // Running status: this byte is already the first data byte.
+                    if (running == 0)
+                    {
+                        throw new Exception("データが異常です。");
+                    }
+                    status = running;
+                    this.m_nTrackPos[nTrack]--;
+                }
+                if (status == 0xFF)
+                {
+                    ev.status = this.ReadTrackByte(nTrack);
+                    ev.Data = this.ReadTrackBytes(nTrack, this.ReadVariableLengthData(nTrack));
+                    running = 0;
+                }
+                else if (status == 0xF0 || status == 0xF7)
+                {
+                    ev.status = status;
+                    ev.Data = this.ReadTrackBytes(nTrack, this.ReadVariableLengthData(nTrack));
+                    running = 0;
+                }
+                else
+                {
+                    ev.status = status;
+                    ev.Data = this.ReadTrackBytes(nTrack, (status & 0xE0) == 0xC0 ? 1 : 2);
+                    running = status;
+                }
+                this.Tracks[nTrack].Events.Add(ev);
+            }
+        }
+
+        private int ReadTrackByte(int nTrack)
+        {
+            return this.ReadTrackBytes(nTrack, 1)[0];
+        }
+
+        private byte[] ReadTrackBytes(int nTrack, int count)
+        {
+            int pos = this.m_nTrackPos[nTrack];
+            if (pos + count > this.Tracks[nTrack].Pos + this.Tracks[nTrack].Length)
+            {
+                throw new Exception(CutShort);
+            }
+            byte[] bytes = new byte[count];
+            Array.Copy(this.m_bytData, pos, bytes, 0, count);
+            this.m_nTrackPos[nTrack] = pos + count;
+            return bytes;
+        }
+
+        // 4文字のチャンクの種類
+        private string ReadChunkType()
+        {
+            int start = this.m_nPos;
+            this.ReadNumber(4);
+            return System.Text.Encoding.ASCII.GetString(this.m_bytData, start, 4);
+        }
+
+        // ビッグエンディアンの数
+        private int ReadNumber(int count)
+        {
+            if (this.m_nPos + count > this.m_nBytesRead)
+            {
+                throw new Exception(CutShort);
+            }
+            int value = 0;
+            for (int i = 0; i < count; i++)
+            {
+                value = (value << 8) | this.m_bytData[this.m_nPos + i];
+            }
+            this.m_nPos += count;
+            return value;
+        }
+
+        /// <summary>
         /// 指定されたバイト型配列の16進ダンプを作る
         /// </summary>
         /// <param name="bytArray">16進ダンプを作るバイト型配列</param>
@@ -162,23 +372,27 @@ namespace SMF
             BeatChange beatChange = default;
             {
                 ((BeatChange)BeatChanges[0]).Measure = 1;
+                ((BeatChange)BeatChanges[0]).Tick = 0;
                 pos = new Position(this);
                 var loopTo = BeatChanges.Count - 1;
-                for (i = 0; i <= loopTo; i++)
+                for (i = 1; i <= loopTo; i++)
                 {
                     beatChange = (BeatChange)BeatChanges[i];
                     pos.BeatInfo = beatChange.BeatInfo.Copy();
-                    pos.Measure = beatChange.Measure;
+                    // The measure before the change still lies in the previous entry's span, so
+                    // the change starts one bar of that signature later.
+                    pos.Measure = beatChange.Measure - 1;
                     pos.Beat = 1;
                     pos.Tick = 0;
-                    beatChange.Tick = pos.GlobalTick;
+                    beatChange.Tick = pos.GlobalTick + pos.DeltaTime * pos.MaxBeat;
                 }
             }
         }
 
         /// <summary>
         /// The reverse of CalcTickAtBeatTable: derives each beat change's measure number from its
-        /// tick, in the same ascending order.
+        /// tick, in the same ascending order. The tempo table's frames must be set, since the
+        /// position computes its frame too.
         /// </summary>
         public void CalcMeasureAtBeatTable()
         {
@@ -186,12 +400,14 @@ namespace SMF
                 ((BeatChange)BeatChanges[0]).Measure = 1;
                 var pos = new Position(this);
                 var loopTo = BeatChanges.Count - 1;
-                for (int i = 0; i <= loopTo; i++)
+                for (int i = 1; i <= loopTo; i++)
                 {
                     var beatChange = (BeatChange)BeatChanges[i];
                     pos.BeatInfo = beatChange.BeatInfo.Copy();
-                    pos.GlobalTick = beatChange.Tick;
-                    beatChange.Measure = pos.Measure;
+                    // The tick before the change lies in the previous entry's span; the change
+                    // starts the next measure.
+                    pos.GlobalTick = beatChange.Tick - 1;
+                    beatChange.Measure = pos.Measure + 1;
                 }
             }
         }
@@ -311,6 +527,8 @@ namespace SMF
         public string Filename;
 
 
+
+        private const string CutShort = "データが途中で終わっています。";
 
         private byte[] m_bytData;
         private int m_nBytesRead;

@@ -205,6 +205,27 @@ namespace MMD.VMD
         public float Value;
     }
 
+    /// <summary>
+    /// One step of a mouth pattern. Tick is measured in music ticks, and the FrameNo inherited
+    /// from Frame is measured in animation frames.
+    /// </summary>
+    public class Morph_Pattern : Morph
+    {
+        public int Tick;
+        public int TickShift;
+        public int MuteFrame;
+        /// <summary>
+        /// Patterns link into a singly linked chain, and the last one has Next left null.
+        /// </summary>
+        public Morph_Pattern Next;
+
+        public Morph_Pattern()
+        {
+            // By default a pattern is not shifted from its tick.
+            TickShift = 0;
+        }
+    }
+
     public class Item
     {
         public Item(string ptrModelName)

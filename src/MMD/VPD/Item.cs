@@ -1,5 +1,9 @@
+using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Text;
+using System.Windows.Forms;
 
 namespace MMD.VPD
 {
@@ -25,6 +29,84 @@ namespace MMD.VPD
             for (int i = 0, loopTo = this.Poses.Count - 1; i <= loopTo; i++)
                 item.Poses.Add(((MMD.Pose)this.Poses[i]).Copy());
             return item;
+        }
+
+        /// <summary>
+        /// Reads the pose file named by FileName: the header line, the model file name ending in
+        /// ';', the bone count, then per bone "BoneN{name", "x,y,z;", "x,y,z,w;" and "}". Text
+        /// after "//" is a comment. A file that is not pose data gives a message naming the
+        /// problem and leaves the item as it was.
+        /// </summary>
+        public bool Open()
+        {
+            ArrayList lines = new ArrayList();
+            ArrayList poses = new ArrayList();
+            try
+            {
+                foreach (string text in System.IO.File.ReadAllLines(this.FileName, Encoding.GetEncoding("Shift_JIS")))
+                {
+                    int comment = text.IndexOf("//");
+                    string line = (comment >= 0 ? text.Substring(0, comment) : text).Trim();
+                    if (line != "")
+                    {
+                        lines.Add(line);
+                    }
+                }
+                if (lines.Count < 3 || (string)lines[0] != "Vocaloid Pose Data file")
+                {
+                    throw new FormatException("ポーズデータのファイルではありません。");
+                }
+                string model = (string)lines[1];
+                int count;
+                if (!model.EndsWith(";") || !int.TryParse(((string)lines[2]).TrimEnd(';'), out count) || lines.Count != 3 + count * 4)
+                {
+                    throw new FormatException("モデル名かボーン数が読めません。");
+                }
+                for (int i = 0; i < count; i++)
+                {
+                    string head = (string)lines[3 + i * 4];
+                    if (!head.StartsWith("Bone") || head.IndexOf('{') < 0 || (string)lines[6 + i * 4] != "}")
+                    {
+                        throw new FormatException(string.Format("{0}番目のボーンが読めません。", i + 1));
+                    }
+                    Pose pose = new Pose();
+                    pose.Name = new String(head.Substring(head.IndexOf('{') + 1));
+                    float[] trans = Numbers((string)lines[4 + i * 4], 3);
+                    float[] rot = Numbers((string)lines[5 + i * 4], 4);
+                    pose.Trans.X = trans[0];
+                    pose.Trans.Y = trans[1];
+                    pose.Trans.Z = trans[2];
+                    pose.Rot.X = rot[0];
+                    pose.Rot.Y = rot[1];
+                    pose.Rot.Z = rot[2];
+                    pose.Rot.W = rot[3];
+                    poses.Add(pose);
+                }
+                this.ModelName = new String(model.Substring(0, model.Length - 1));
+            }
+            catch (Exception e) when (e is IOException || e is FormatException || e is UnauthorizedAccessException)
+            {
+                MessageBox.Show(this.FileName + "\n" + e.Message, "ポーズデータ読込");
+                return false;
+            }
+            this.Poses = poses;
+            return true;
+        }
+
+        // "x,y,z;" の形の数
+        private static float[] Numbers(string line, int count)
+        {
+            string[] parts = line.TrimEnd(';').Split(',');
+            if (!line.EndsWith(";") || parts.Length != count)
+            {
+                throw new FormatException("数値の行が読めません: " + line);
+            }
+            float[] values = new float[count];
+            for (int i = 0; i < count; i++)
+            {
+                values[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+            }
+            return values;
         }
 
         /// <summary>

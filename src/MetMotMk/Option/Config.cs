@@ -40,6 +40,111 @@ namespace MetMotMk.Option
         }
 
         /// <summary>
+        /// Reads back the file that Save writes. A missing file leaves every default, as on a
+        /// first start, and a value that cannot be read leaves that setting's default.
+        /// </summary>
+        public void Open(string FileName)  //MetMotMk.iniから調整データロード
+        {
+            if (!File.Exists(FileName))
+            {
+                return;
+            }
+            var values = new System.Collections.Generic.Dictionary<string, string>();
+            string section = "";
+            foreach (string line in File.ReadAllLines(FileName, Encoding.GetEncoding("Shift_JIS")))
+            {
+                int eq = line.IndexOf('=');
+                if (line.StartsWith("["))
+                {
+                    section = line.Trim();
+                }
+                else if (eq > 0)
+                {
+                    values[section + line.Substring(0, eq)] = line.Substring(eq + 1);
+                }
+            }
+
+            Path.Project = Text(values, "[PATH]PROJECT", Path.Project);
+            Path.Pattern = Text(values, "[PATH]PATTERN", Path.Pattern);
+            Path.MIDI = Text(values, "[PATH]MIDI", Path.MIDI);
+            Path.MMD_UserFile = Text(values, "[PATH]MMD_USERFILE", Path.MMD_UserFile);
+            Path.ExplicitPath = Read(values, "[PATH]MMD_EXPLICIT_PATH", bool.Parse, Path.ExplicitPath);
+            Path.MMD_Pose = Text(values, "[PATH]MMD_POSE", Path.MMD_Pose);
+            Path.MMD_Motion = Text(values, "[PATH]MMD_MOTION", Path.MMD_Motion);
+            Path.MMD_Model = Text(values, "[PATH]MMD_MODEL", Path.MMD_Model);
+
+            Edit.OnGrid = Read(values, "[EDIT]ON_GRID", bool.Parse, Edit.OnGrid);
+            Edit.Grid = Read(values, "[EDIT]GRID", int.Parse, Edit.Grid);
+            Edit.GridClickOnLine = Read(values, "[EDIT]GRID_CLICK_ON_LINE", bool.Parse, Edit.GridClickOnLine);
+            Edit.DefaultModelHeight = Read(values, "[EDIT]MODEL_HEIGHT", int.Parse, Edit.DefaultModelHeight);
+            Edit.ShowModel = Read(values, "[EDIT]SHOW_MODEL", bool.Parse, Edit.ShowModel);
+            Edit.ModelName = Text(values, "[EDIT]MODEL_NAME", Edit.ModelName);
+            Edit.DnDScrollWait = Read(values, "[EDIT]DND_SCROLL_WAIT", double.Parse, Edit.DnDScrollWait);
+
+            string[] kinds = { "POSE", "MOTION", "CONTAINER", "LIPSYNC", "MIDI", "SHORTCUT", "COMMENT" };
+            for (int i = 0; i < kinds.Length; i++)
+            {
+                PatternColor pc = Color.GetPatternColor((Patterns.Type)i);
+                pc.FontColor = Read(values, "[COLOR]" + kinds[i] + "_FONT", Rgb, pc.FontColor);
+                pc.ForeColor = Read(values, "[COLOR]" + kinds[i] + "_FORE", Rgb, pc.ForeColor);
+                pc.BackColor = Read(values, "[COLOR]" + kinds[i] + "_BACK", Rgb, pc.BackColor);
+            }
+
+            Window.Pos = (WindowStates.Type)Read(values, "[WINDOW]POS_MODE", int.Parse, (int)Window.Pos);
+            Window.Size = (WindowStates.Type)Read(values, "[WINDOW]SIZE_MODE", int.Parse, (int)Window.Size);
+            Window.Left = Read(values, "[WINDOW]LEFT", int.Parse, Window.Left);
+            Window.Top = Read(values, "[WINDOW]TOP", int.Parse, Window.Top);
+            Window.Width = Read(values, "[WINDOW]WIDTH", int.Parse, Window.Width);
+            Window.Height = Read(values, "[WINDOW]HEIGHT", int.Parse, Window.Height);
+            Window.MDIChildMaximized = Read(values, "[WINDOW]CHILD_MAXIMIZED", bool.Parse, Window.MDIChildMaximized);
+
+            Version.Frequency = (VersionCheck.Frequency)Read(values, "[VERSION]FREQUENCY", int.Parse, (int)Version.Frequency);
+            Version.NextDayOfWeek = (DayOfWeek)Read(values, "[VERSION]NEXT_DAY_OF_WEEK", int.Parse, (int)Version.NextDayOfWeek);
+            Version.NextDay = Read(values, "[VERSION]NEXT_DAY", int.Parse, Version.NextDay);
+            Version.LastCheckDate = Read(values, "[VERSION]LAST_CHECK", DateTime.Parse, Version.LastCheckDate);
+            Version.NextCheckDate = Read(values, "[VERSION]NEXT_CHECK", DateTime.Parse, Version.NextCheckDate);
+            Version.ProxySetting = (Proxy.Settings)Read(values, "[VERSION]PROXY", int.Parse, (int)Version.ProxySetting);
+            Version.ProxyHost = Text(values, "[VERSION]PROXY_HOST", Version.ProxyHost);
+            Version.ProxyPort = Read(values, "[VERSION]PROXY_PORT", int.Parse, Version.ProxyPort);
+        }
+
+        private static string Text(System.Collections.Generic.IDictionary<string, string> values, string key, string current)
+        {
+            string value;
+            return values.TryGetValue(key, out value) ? value : current;
+        }
+
+        // 読めない値は既定値のまま
+        private static T Read<T>(System.Collections.Generic.IDictionary<string, string> values, string key, Func<string, T> parse, T current)
+        {
+            string value;
+            if (values.TryGetValue(key, out value))
+            {
+                try
+                {
+                    return parse(value.Trim());
+                }
+                catch (FormatException)
+                {
+                }
+                catch (OverflowException)
+                {
+                }
+            }
+            return current;
+        }
+
+        // RRGGBB の6桁を不透明な色に
+        private static System.Drawing.Color Rgb(string text)
+        {
+            if (text.Length != 6)
+            {
+                throw new FormatException(text);
+            }
+            return System.Drawing.Color.FromArgb(unchecked((int)0xFF000000) | int.Parse(text, System.Globalization.NumberStyles.HexNumber));
+        }
+
+        /// <summary>
         /// Sections are written in a fixed order, each followed by a blank line.
         /// </summary>
         public void Save(string FileName)  //MetMotMk.iniに調整データセーブ
@@ -81,21 +186,21 @@ namespace MetMotMk.Option
                 
                 // Alpha is masked off and the rest is written as six uppercase hex digits, so pure
                 // red (ARGB FF FF0000) is saved as FF0000 and any alpha set on the colour is lost.
-                sw.WriteLine("POSE_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Pose).FontColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("POSE_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Pose).ForeColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("POSE_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Pose).BackColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("POSE_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VPD).FontColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("POSE_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VPD).ForeColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("POSE_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VPD).BackColor.ToArgb() & 0xFFFFFF));
 
-                sw.WriteLine("MOTION_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Motion).FontColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("MOTION_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Motion).ForeColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("MOTION_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Motion).BackColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("MOTION_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VMD).FontColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("MOTION_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VMD).ForeColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("MOTION_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.VMD).BackColor.ToArgb() & 0xFFFFFF));
 
                 sw.WriteLine("CONTAINER_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Container).FontColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("CONTAINER_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Container).ForeColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("CONTAINER_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Container).BackColor.ToArgb() & 0xFFFFFF));
 
-                sw.WriteLine("LIPSYNC_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.LipSync).FontColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("LIPSYNC_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.LipSync).ForeColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("LIPSYNC_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.LipSync).BackColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("LIPSYNC_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Lip).FontColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("LIPSYNC_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Lip).ForeColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("LIPSYNC_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Lip).BackColor.ToArgb() & 0xFFFFFF));
 
                 sw.WriteLine("MIDI_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.MIDI).FontColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("MIDI_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.MIDI).ForeColor.ToArgb() & 0xFFFFFF));
@@ -107,9 +212,9 @@ namespace MetMotMk.Option
 
                 // The NotePad pattern kind is saved under COMMENT keys, so renaming the keys would
                 // break files already written.
-                sw.WriteLine("COMMENT_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.NotePad).FontColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("COMMENT_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.NotePad).ForeColor.ToArgb() & 0xFFFFFF));
-                sw.WriteLine("COMMENT_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.NotePad).BackColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("COMMENT_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).FontColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("COMMENT_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).ForeColor.ToArgb() & 0xFFFFFF));
+                sw.WriteLine("COMMENT_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).BackColor.ToArgb() & 0xFFFFFF));
 
 
                 sw.WriteLine();	//一行空ける

@@ -321,43 +321,43 @@ namespace MetMotMk.Option
 			PatternColor Temp = null;
 			this.Items = new ArrayList();
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.List;
+			Temp.Type = Patterns.Type.VPD;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(255,128,128);
 			Temp.BackColor = System.Drawing.Color.FromArgb(255,208,208);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.Step;
+			Temp.Type = Patterns.Type.VMD;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(244,162,60);
 			Temp.BackColor = System.Drawing.Color.FromArgb(255,224,128);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.UV;
+			Temp.Type = Patterns.Type.Container;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(176,176,255);
 			Temp.BackColor = System.Drawing.Color.FromArgb(224,224,255);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.Wing;
+			Temp.Type = Patterns.Type.Lip;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(255,224,224);
 			Temp.BackColor = System.Drawing.Color.FromArgb(255,240,240);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.Audio;
+			Temp.Type = Patterns.Type.MIDI;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(128,224,128);
 			Temp.BackColor = System.Drawing.Color.FromArgb(208,255,208);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.Pivot;
+			Temp.Type = Patterns.Type.Shortcut;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(240,224,255);
 			Temp.BackColor = System.Drawing.Color.FromArgb(248,240,255);
 			this.Items.Add(Temp);
 			Temp = new PatternColor();
-			Temp.Type = Patterns.Type.Tail;
+			Temp.Type = Patterns.Type.Comment;
 			Temp.FontColor = System.Drawing.Color.Black;
 			Temp.ForeColor = System.Drawing.Color.FromArgb(255,240,224);
 			Temp.BackColor = System.Drawing.Color.FromArgb(255,248,240);
@@ -411,8 +411,8 @@ namespace MetMotMk.Option
 			this.Top = 0;
 			this.Width = 800;
 			this.Height = 600;
-			this.Pos = WindowStates.Type.Auto;
-			this.Size = WindowStates.Type.Auto;
+			this.Pos = WindowStates.Type.Default;
+			this.Size = WindowStates.Type.Default;
 			this.MDIChildMaximized = false;
 		}
 		public Window Copy()
@@ -453,13 +453,13 @@ namespace MetMotMk.Option
 
 		public Version()
 		{
-			this.Frequency = VersionCheck.Frequency.Startup_2Days;
+			this.Frequency = VersionCheck.Frequency.EVERY_TIME;
 			// Both dates start at the current time, so a check can be due at the first start.
 			this.LastCheckDate = DateTime.Now;
 			this.NextCheckDate = DateTime.Now;
 			this.NextDay = 1;
 			this.NextDayOfWeek = DayOfWeek.Sunday;
-			this.ProxySetting = Proxy.Settings.Default;
+			this.ProxySetting = Proxy.Settings.AUTO_DETECT;
 			this.ProxyHost = "";
 			this.ProxyPort = 8080;
 		}
@@ -484,12 +484,12 @@ namespace MetMotMk.Option
 		{
 			int iToday, iNextItem;
 			DateTime Temp = DateTime.Now;
-			if (this.Frequency == VersionCheck.Frequency.Every_2Days)
+			if (this.Frequency == VersionCheck.Frequency.EVERY_DAY)
 			{
 				// Tomorrow at midnight: run on the 10th at 15:00, it gives the 11th at 00:00.
 				Temp = Temp.AddDays(1);
 				this.NextCheckDate = new DateTime(Temp.Year,Temp.Month,Temp.Day);
-			} else if (this.Frequency == VersionCheck.Frequency.Weekly)
+			} else if (this.Frequency == VersionCheck.Frequency.EVERY_WEEK)
 			{
 				iToday = (int)Temp.DayOfWeek;
 				iNextItem = (int)this.NextDayOfWeek;
@@ -501,7 +501,7 @@ namespace MetMotMk.Option
 				}
 				Temp = Temp.AddDays(iNextItem-iToday);
 				this.NextCheckDate = new DateTime(Temp.Year,Temp.Month,Temp.Day);
-			} else if (this.Frequency == VersionCheck.Frequency.Monthly)
+			} else if (this.Frequency == VersionCheck.Frequency.EVERY_MONTH)
 			{
 				// The day is compared against the stored next check date, not against today.
 				iToday = this.NextCheckDate.Day;
