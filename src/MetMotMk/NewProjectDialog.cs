@@ -52,6 +52,8 @@ namespace MetMotMk
 			// Index 1 picks "4" from the denominator list {2, 4, 8, 16, 32, 64}, so a new project
 			// starts in 4/4 with the numerator default of 4.
 			this.cmbBeatDD.SelectedIndex = 1;
+			// OK closes the dialog from btnOk_Click only when the values are right.
+			this.btnOk.DialogResult = DialogResult.None;
 		}
 
 		/// <summary>
@@ -582,7 +584,6 @@ namespace MetMotMk
 				if( fields[i].Text == "" || zero )
 				{
 					MessageBox.Show( names[i].Text.TrimEnd('：') + "を入力してください。", this.Text );
-					this.DialogResult = DialogResult.None;
 					return;
 				}
 			}
@@ -604,6 +605,7 @@ namespace MetMotMk
 					m_Frames = values[0];
 					break;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		// [キャンセル]ボタンを押した時

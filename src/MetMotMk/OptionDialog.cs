@@ -127,6 +127,8 @@ namespace MetMotMk
 			btnModel.Enabled = false;
 			chkEditModel.Checked = false;
 			txtEditModel.Enabled = false;
+			// OK closes the dialog from btnOk_Click only when the values are right.
+			this.btnOk.DialogResult = DialogResult.None;
 		}
 
 		private void InitializeComponent()
@@ -1778,7 +1780,6 @@ namespace MetMotMk
 				if (message != "")
 				{
 					MessageBox.Show(message, "オプション");
-					this.DialogResult = DialogResult.None;
 					return;
 				}
 			}
@@ -1829,6 +1830,7 @@ namespace MetMotMk
 				config.Version.ProxySetting = Option.Proxy.Settings.MANUAL;
 			config.Version.ProxyHost = txtProxyHost.Text;
 			config.Version.ProxyPort = Number(txtProxyPort.Text, config.Version.ProxyPort);
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private static Option.WindowStates.Type WindowState(RadioButton byDefault, RadioButton lastExit, RadioButton current)
