@@ -623,7 +623,17 @@ namespace MetMotMk
 				this.Text = "Metronome Motion Maker - " + "新規プロジェクト";
 				timeline = new TimeLine();
 				timeline.smf = new SMF.File();
-				timeline.smf.Open(openFileDialog1.FileName);
+				try
+				{
+					timeline.smf.Open(openFileDialog1.FileName);
+				}
+				catch(Exception ex)
+				{
+					// The message is shown and the program goes on with that empty timeline.
+					MessageBox.Show(ex.Message, "エラー");
+					this.Cursor = Cursors.Default;
+					return;
+				}
 
 				frmSMF.Close();
 				ShowMIDIData();
@@ -645,6 +655,7 @@ namespace MetMotMk
 				menuItemShowTimeLine.Enabled = true;
 				menuItemSaveAsProject.Enabled = true;
 				menuItemSaveProject.Enabled = true;
+				menuItemSaveVMD.Enabled = true;
 				SetStatusProgressBar(0);
 				this.Cursor = Cursors.Default;
 			}
@@ -1471,6 +1482,7 @@ namespace MetMotMk
 				menuItemShowTimeLine.Enabled = true;
 				menuItemSaveAsProject.Enabled = true;
 				menuItemSaveProject.Enabled = true;
+				menuItemSaveVMD.Enabled = true;
 			}
 			else
 			{
@@ -1748,6 +1760,7 @@ namespace MetMotMk
 					menuItemShowTimeLine.Enabled = true;
 					menuItemSaveAsProject.Enabled = true;
 					menuItemSaveProject.Enabled = true;
+					menuItemSaveVMD.Enabled = true;
 					timeline.Changed = false;
 				}
 				else
