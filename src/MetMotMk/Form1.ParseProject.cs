@@ -59,7 +59,7 @@ namespace MetMotMk
 						case "<Event":
 							track.Events.Add(ReadEvent(line, track.Events));
 							break;
-						case "</SMF>":
+						case "</SMF":
 							tl.smf.CalcTables();
 							break;
 						case "<Model":
@@ -116,7 +116,7 @@ namespace MetMotMk
 							pose.Rot.W = rot[3];
 							pattern.vpd.Poses.Add(pose);
 							break;
-						case "</Pattern>":
+						case "</Pattern":
 							model.AddPattern(pattern);
 							pattern = null;
 							break;
