@@ -20,26 +20,14 @@ namespace Editor {
 		/// Undoes the newest operation done; nothing when there is none.
 		/// </summary>
 		public void Undo() {
-			Operation op = Last(m_undo);
-			if (op is null) {
-				return;
-			}
-			m_undo.RemoveAt(m_undo.Count - 1);
-			op.Undo();
-			m_redo.Add(op);
+			Take(m_undo, m_redo)?.Undo();
 		}
 
 		/// <summary>
 		/// Redoes the newest operation undone; nothing when there is none.
 		/// </summary>
 		public void Redo() {
-			Operation op = Last(m_redo);
-			if (op is null) {
-				return;
-			}
-			m_redo.RemoveAt(m_redo.Count - 1);
-			op.Redo();
-			m_undo.Add(op);
+			Take(m_redo, m_undo)?.Redo();
 		}
 
 		public string GetUndoName() {
@@ -48,6 +36,16 @@ namespace Editor {
 
 		public string GetRedoName() {
 			return Last(m_redo)?.Name;
+		}
+
+		// from の最新の操作を to に移す
+		private static Operation Take(ArrayList from, ArrayList to) {
+			Operation op = Last(from);
+			if (op != null) {
+				from.RemoveAt(from.Count - 1);
+				to.Add(op);
+			}
+			return op;
 		}
 
 		private static Operation Last(ArrayList list) {

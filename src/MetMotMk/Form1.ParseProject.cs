@@ -103,18 +103,7 @@ namespace MetMotMk
 							pattern.vpd.FileName = named.Groups[2].Value;
 							break;
 						case "<Bone":
-							MMD.Pose pose = new MMD.Pose();
-							pose.Name = new MMD.String(bone.Groups[1].Value);
-							float[] trans = Numbers(bone.Groups[2].Value, 3);
-							float[] rot = Numbers(bone.Groups[3].Value, 4);
-							pose.Trans.X = trans[0];
-							pose.Trans.Y = trans[1];
-							pose.Trans.Z = trans[2];
-							pose.Rot.X = rot[0];
-							pose.Rot.Y = rot[1];
-							pose.Rot.Z = rot[2];
-							pose.Rot.W = rot[3];
-							pattern.vpd.Poses.Add(pose);
+							pattern.vpd.Poses.Add(MMD.VPD.Item.NewPose(bone.Groups[1].Value, bone.Groups[2].Value, bone.Groups[3].Value, CultureInfo.CurrentCulture));
 							break;
 						case "</Pattern":
 							model.AddPattern(pattern);
@@ -174,17 +163,6 @@ namespace MetMotMk
 			pos.ShiftTick = int.Parse(Attribute(line, "ShiftTick"));
 			pos.ShiftFrame = int.Parse(Attribute(line, "ShiftFrame"));
 			return pos;
-		}
-
-		// "x,y,z" の形の数
-		private static float[] Numbers(string text, int count)
-		{
-			float[] values = Array.ConvertAll(text.Split(','), float.Parse);
-			if (values.Length != count)
-			{
-				throw new FormatException(text);
-			}
-			return values;
 		}
 	}
 }

@@ -69,22 +69,18 @@ namespace MMD.VPD
                     {
                         throw new FormatException(string.Format("{0}番目のボーンが読めません。", i + 1));
                     }
-                    Pose pose = new Pose();
-                    pose.Name = new String(head.Substring(head.IndexOf('{') + 1));
-                    float[] trans = Numbers((string)lines[4 + i * 4], 3);
-                    float[] rot = Numbers((string)lines[5 + i * 4], 4);
-                    pose.Trans.X = trans[0];
-                    pose.Trans.Y = trans[1];
-                    pose.Trans.Z = trans[2];
-                    pose.Rot.X = rot[0];
-                    pose.Rot.Y = rot[1];
-                    pose.Rot.Z = rot[2];
-                    pose.Rot.W = rot[3];
+                    string trans = (string)lines[4 + i * 4];
+                    string rot = (string)lines[5 + i * 4];
+                    if (!trans.EndsWith(";") || !rot.EndsWith(";"))
+                    {
+                        throw new FormatException(string.Format("{0}番目のボーンの数値が読めません。", i + 1));
+                    }
+                    Pose pose = NewPose(head.Substring(head.IndexOf('{') + 1), trans.TrimEnd(';'), rot.TrimEnd(';'), CultureInfo.InvariantCulture);
                     poses.Add(pose);
                 }
                 this.ModelName = new String(model.Substring(0, model.Length - 1));
             }
-            catch (Exception e) when (e is IOException || e is FormatException || e is UnauthorizedAccessException)
+            catch (Exception e) when (e is IOException || e is FormatException || e is OverflowException || e is UnauthorizedAccessException)
             {
                 MessageBox.Show(this.FileName + "\n" + e.Message, "ポーズデータ読込");
                 return false;
@@ -93,18 +89,37 @@ namespace MMD.VPD
             return true;
         }
 
-        // "x,y,z;" の形の数
-        private static float[] Numbers(string line, int count)
+        /// <summary>
+        /// A pose from the bone's name and its "x,y,z" and "x,y,z,w" numbers; the project file
+        /// keeps poses in the same form.
+        /// </summary>
+        internal static Pose NewPose(string name, string trans, string rot, IFormatProvider format)
         {
-            string[] parts = line.TrimEnd(';').Split(',');
-            if (!line.EndsWith(";") || parts.Length != count)
+            float[] t = Numbers(trans, 3, format);
+            float[] r = Numbers(rot, 4, format);
+            Pose pose = new Pose();
+            pose.Name = new String(name);
+            pose.Trans.X = t[0];
+            pose.Trans.Y = t[1];
+            pose.Trans.Z = t[2];
+            pose.Rot.X = r[0];
+            pose.Rot.Y = r[1];
+            pose.Rot.Z = r[2];
+            pose.Rot.W = r[3];
+            return pose;
+        }
+
+        private static float[] Numbers(string text, int count, IFormatProvider format)
+        {
+            string[] parts = text.Split(',');
+            if (parts.Length != count)
             {
-                throw new FormatException("数値の行が読めません: " + line);
+                throw new FormatException("数値の行が読めません: " + text);
             }
             float[] values = new float[count];
             for (int i = 0; i < count; i++)
             {
-                values[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+                values[i] = float.Parse(parts[i], format);
             }
             return values;
         }
