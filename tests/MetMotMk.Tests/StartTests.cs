@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,11 +7,15 @@ namespace MetMotMk.Tests
 	public class StartTests
 	{
 		[Fact]
-		public void MainWindowComesUp()
+		public void TheMainWindowComesUpWithItsMenusAndNothingToUndo()
 		{
 			Form1 form = App.Start();
 			Assert.True(form.Visible);
-			Assert.Equal("Form1", form.Name);
+			Assert.Same(form, Application.OpenForms["Form1"]);
+			var menus = App.Field<MenuStrip>(form, "menuStripMain").Items.Cast<ToolStripItem>().Select(item => item.Text);
+			Assert.Equal(new[] { "ファイル(&F)", "編集(&E)", "表示(&V)", "ウィンドウ(&W)", "ツール(&T)", "ヘルプ(&H)" }, menus);
+			Assert.False(App.Field<ToolStripButton>(form, "toolBtnUndo").Enabled);
+			Assert.Equal("やり直し", App.Field<ToolStripMenuItem>(form, "menuItemEditRedo").Text);
 			App.Close(form);
 		}
 	}
