@@ -94,8 +94,7 @@ namespace SMF
             {
                 throw new Exception("スタンダードMIDIファイルではありません。");
             }
-            int headerEnd = this.ReadNumber(4);
-            headerEnd += this.m_nPos;
+            int headerEnd = this.ReadNumber(4) + this.m_nPos;
             this.Header.Format = this.ReadNumber(2);
             this.Header.Tracks = this.ReadNumber(2);
             this.Header.DeltaTime = this.ReadNumber(2);
@@ -226,15 +225,10 @@ namespace SMF
                     status = running;
                     this.m_nTrackPos[nTrack]--;
                 }
-                if (status == 0xFF)
+                if (status == 0xFF || status == 0xF0 || status == 0xF7)
                 {
-                    ev.status = this.ReadTrackByte(nTrack);
-                    ev.Data = this.ReadTrackBytes(nTrack, this.ReadVariableLengthData(nTrack));
-                    running = 0;
-                }
-                else if (status == 0xF0 || status == 0xF7)
-                {
-                    ev.status = status;
+                    // A meta event keeps its meta type as status; system exclusive keeps its own.
+                    ev.status = status == 0xFF ? this.ReadTrackByte(nTrack) : status;
                     ev.Data = this.ReadTrackBytes(nTrack, this.ReadVariableLengthData(nTrack));
                     running = 0;
                 }
@@ -391,8 +385,7 @@ namespace SMF
 
         /// <summary>
         /// The reverse of CalcTickAtBeatTable: derives each beat change's measure number from its
-        /// tick, in the same ascending order. The tempo table's frames must be set, since the
-        /// position computes its frame too.
+        /// tick, in the same ascending order.
         /// </summary>
         public void CalcMeasureAtBeatTable()
         {
