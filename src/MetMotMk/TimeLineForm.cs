@@ -3550,6 +3550,20 @@ namespace MetMotMk
 			menuItemPastePattern_Click(sender, e);
 		}
 
+		// Under Mono a focused SplitContainer takes the arrow keys to move the focus, so they
+		// never reach TimeLineForm_KeyDown; they are handed to it here.
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			Keys key = keyData & Keys.KeyCode;
+
+			if ( splitTimeLine.Focused && ( key == Keys.Left || key == Keys.Right || key == Keys.Up || key == Keys.Down ) )
+			{
+				TimeLineForm_KeyDown(this, new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		private void TimeLineForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			double gridWidth, nextTick, odd;

@@ -99,12 +99,20 @@ namespace MetMotMk.Tests
 		}
 
 		[Fact]
-		public void TheSongIsLengthened()
+		public void TheRightArrowPastTheEndLengthensTheSong()
 		{
 			var end = (SMF.Event)timeline.smf.Tracks[0].Events[2];
-			Round(Internal("SetSongLength", timelineForm, timeline, 17280),
-				() => Assert.Equal(new[] { 17280, 17280 }, new[] { timeline.smf.MaxTick, end.GlobalTick }),
-				() => Assert.Equal(new[] { 15360, 15360 }, new[] { timeline.smf.MaxTick, end.GlobalTick }));
+			App.Field<System.Windows.Forms.SplitContainer>(timelineForm, "splitTimeLine").Focus();
+			App.Field<SMF.Position>(timelineForm, "position").GlobalTick = 15360;
+			App.Call(timelineForm, "ProcessCmdKey", new System.Windows.Forms.Message(), System.Windows.Forms.Keys.Right);
+			int length = timeline.smf.MaxTick;
+
+			Assert.True(length > 15360);
+			Assert.Equal(length, end.GlobalTick);
+			form.Undo();
+			Assert.Equal(new[] { 15360, 15360 }, new[] { timeline.smf.MaxTick, end.GlobalTick });
+			form.Redo();
+			Assert.Equal(new[] { length, length }, new[] { timeline.smf.MaxTick, end.GlobalTick });
 		}
 	}
 }
