@@ -210,8 +210,6 @@ namespace MetMotMk.Option
                 sw.WriteLine("SHORTCUT_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Shortcut).ForeColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("SHORTCUT_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Shortcut).BackColor.ToArgb() & 0xFFFFFF));
 
-                // The NotePad pattern kind is saved under COMMENT keys, so renaming the keys would
-                // break files already written.
                 sw.WriteLine("COMMENT_FONT={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).FontColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("COMMENT_FORE={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).ForeColor.ToArgb() & 0xFFFFFF));
                 sw.WriteLine("COMMENT_BACK={0,6:X6}", (Color.GetPatternColor(Patterns.Type.Comment).BackColor.ToArgb() & 0xFFFFFF));
