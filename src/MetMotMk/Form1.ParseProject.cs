@@ -25,6 +25,7 @@ namespace MetMotMk
 				string[] lines = File.ReadAllLines(ProjectFileName, System.Text.Encoding.GetEncoding("Shift_JIS"));
 				if (lines.Length == 0 || !lines[0].StartsWith("<Format Name=\"Metronome Motion Maker Project\""))
 				{
+					lineNo = 1;
 					throw new FormatException("プロジェクトファイルではありません。");
 				}
 				foreach (string text in lines)

@@ -631,6 +631,7 @@ namespace MetMotMk
 				{
 					// The message is shown and the program goes on with that empty timeline.
 					MessageBox.Show(ex.Message, "エラー");
+					menuItemSaveVMD.Enabled = false;
 					this.Cursor = Cursors.Default;
 					return;
 				}
@@ -639,6 +640,7 @@ namespace MetMotMk
 				ShowMIDIData();
 
 				frmTimeLine.Close();
+				frmTimeLine.Dispose();
 				ShowTimeLine(true);
 
 				if(config.Window.MDIChildMaximized)
@@ -1734,16 +1736,18 @@ namespace MetMotMk
 				{
 					fn = filename;
 				}
+				string oldFileName = ProjectFileName;
 				ProjectFileName = fn;
-				this.Text = "Metronome Motion Maker - " + ProjectFileName;
-				// ProjectFileName and the title are already set before parsing, so they keep the
-				// new name even if parsing fails.
+				// The title takes the new name only once parsing succeeds; a failure gives the old
+				// name back.
 				if(ParseProject())
 				{
+					this.Text = "Metronome Motion Maker - " + ProjectFileName;
 					frmSMF.Close();
 					ShowMIDIData();
 
 					frmTimeLine.Close();
+					frmTimeLine.Dispose();
 					ShowTimeLine(false);
 
 					if(config.Window.MDIChildMaximized)
@@ -1765,6 +1769,7 @@ namespace MetMotMk
 				}
 				else
 				{
+					ProjectFileName = oldFileName;
 					menuItemShowMIDIData.Enabled = show_mididata;
 					menuItemShowTimeLine.Enabled = show_timeline;
 					menuItemSaveAsProject.Enabled = save_as_enabled;

@@ -1534,8 +1534,8 @@ namespace MetMotMk
 
 			if ( selStartPosition != null )
 			{
-				pattern_Left = (int)Math.Round( selStartPosition.GlobalTick * timeline.PixelsPerTick() );
-				pattern_Right = (int)Math.Round( position.GlobalTick * timeline.PixelsPerTick() );
+				pattern_Left = (int)Math.Round( selStartPosition.GlobalTick * timeline.PixelsPerTick() * timeline.tickScale );
+				pattern_Right = (int)Math.Round( position.GlobalTick * timeline.PixelsPerTick() * timeline.tickScale );
 				if ( pattern_Left > pattern_Right )
 				{
 					int tmp = pattern_Left;
@@ -2862,7 +2862,7 @@ namespace MetMotMk
 				patternResizing = false;
 				// Only patterns of the lane just selected by ModelSelect are hit-tested, from the
 				// top-most down.
-				for ( i = selectedModel.Patterns.Count - 1 ; i >= 0 ; i-- )
+				for ( i = selectedModel == null ? -1 : selectedModel.Patterns.Count - 1 ; i >= 0 ; i-- )
 				{
 					pattern = (Pattern)selectedModel.Patterns[i];
 					if ( e.X >= pattern.Left && e.X <= pattern.Right && e.Y >= pattern.Top && e.Y <= pattern.Bottom
@@ -3020,7 +3020,7 @@ namespace MetMotMk
 				// On empty space the rubber-band start is moved to the snapped cursor x.
 				if ( !bFind )
 				{
-					lastTimeLineMouseDownX = (int)Math.Round(position.GlobalTick * timeline.PixelsPerTick());
+					lastTimeLineMouseDownX = (int)Math.Round(position.GlobalTick * timeline.PixelsPerTick() * timeline.tickScale);
 					mouseDownX = lastTimeLineMouseDownX;
 				}
 
@@ -3381,14 +3381,14 @@ namespace MetMotMk
 			maxPos = new SMF.Position(timeline.smf);
 			maxPos.GlobalTick = timeline.smf.MaxTick-1;
 
-			// A copy of the pattern is kept because the dialog edits selectedPattern in place. The
-			// old and new versions are both passed to the undoable edit.
+			// The dialog edits a copy, so キャンセル leaves selectedPattern as it was. The old and
+			// new versions are both passed to the undoable edit.
 			oldPattern = selectedPattern.Copy();
 
 			pDlg = new PoseDataDialog();
 			pDlg.timeline = this.timeline;
 			pDlg.config = this.config;
-			pDlg.pattern = selectedPattern;
+			pDlg.pattern = selectedPattern.Copy();
 			
 			pDlg.txtVPDFileControl.Text = selectedPattern.vpd.FileName;
 
@@ -3457,6 +3457,8 @@ namespace MetMotMk
 			menuItemPastePattern.Enabled = true;
 			menuItemEditPastePattern.Enabled = true;
 			Exec( new Edit.PatternCut(this, timeline, selectedPatterns) );
+			selectedPattern = null;
+			selectedPatternIndex = 0;
 			
 			menuItemDeletePattern.Enabled = false;
 			menuItemEditDeletePattern.Enabled = false;
@@ -3612,9 +3614,9 @@ namespace MetMotMk
 							int divGrid = 1 << toolCmdGrid.SelectedIndex;
 							gridWidth = timeline.smf.Header.DeltaTime / (double)divGrid;
 							// Grid step goes to the next grid line strictly after the cursor. With
-							// gridWidth 120 and GlobalTick 240, (240 + 121) / 120 truncates to 3,
-							// giving 360.
-							position.GlobalTick = (int)Math.Round((int)((position.GlobalTick + gridWidth + 1) / gridWidth) * gridWidth);
+							// gridWidth 120, GlobalTick 240 gives (240 + 120) / 120 = 3, so 360, and
+							// 239 gives 359 / 120, truncated to 2, so 240.
+							position.GlobalTick = (int)Math.Round((int)((position.GlobalTick + gridWidth) / gridWidth) * gridWidth);
 						}
 						else
 						{
@@ -3769,7 +3771,7 @@ namespace MetMotMk
 				}
 				else if ( e.Control && e.KeyCode == System.Windows.Forms.Keys.A )
 				{
-					if ( selectedModel.Patterns.Count > 0 )
+					if ( selectedModel != null && selectedModel.Patterns.Count > 0 )
 					{
 						SelectAllPatterns(selectedModel, (Patterns.Type)(-1));
 					}
@@ -3799,8 +3801,8 @@ namespace MetMotMk
 						for ( j = 0 ; j < model.Patterns.Count ; j++ )
 						{
 							pattern = (Pattern)model.Patterns[j];
-							left = (int)Math.Round(selStartPosition.GlobalTick * timeline.PixelsPerTick());
-							right = (int)Math.Round(position.GlobalTick * timeline.PixelsPerTick());
+							left = (int)Math.Round(selStartPosition.GlobalTick * timeline.PixelsPerTick() * timeline.tickScale);
+							right = (int)Math.Round(position.GlobalTick * timeline.PixelsPerTick() * timeline.tickScale);
 							if ( left > right )
 							{
 								int tmp = left;
@@ -4371,8 +4373,8 @@ namespace MetMotMk
 				menuItemEditPastePattern.Enabled = false;
 			}
 
-			// Assumes a selected model, as SelectPatternMenuUpdate reads its patterns.
-			SelectPatternMenuUpdate(selectedModel);
+			if ( selectedModel != null )
+				SelectPatternMenuUpdate(selectedModel);
 		}
 
 		private void menuTimeLine_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

@@ -46,6 +46,8 @@ namespace SMF
             pos.m_Frame = this.m_Frame;
             pos.m_GlobalTick = this.m_GlobalTick;
             pos.m_RegularTick = this.m_RegularTick;
+            pos.ShiftTick = this.ShiftTick;
+            pos.ShiftFrame = this.ShiftFrame;
             return pos;
         }
 
@@ -96,9 +98,9 @@ namespace SMF
 
             while (t > 0)
             {
-                // j is the ticks per beat unit for this signature (DeltaTime * 4 / dd) minus the
-                // current tick, plus one.
-                j = this.smf.Header.DeltaTime * 4 / this.BeatInfo.dd - this.Tick + 1;
+                // j is the ticks left in this beat: the ticks per beat unit for this signature
+                // (DeltaTime * 4 / dd) minus the current tick.
+                j = this.smf.Header.DeltaTime * 4 / this.BeatInfo.dd - this.Tick;
                 if (t < j)
                 {
                     this.Tick = this.Tick + t;

@@ -45,6 +45,21 @@ namespace MetMotMk.Tests
 		}
 
 		[Fact]
+		public void TheMonthlyCheckDayStillToComeThisMonthIsNotSkipped()
+		{
+			// The stored next check date's day is put on the other side of the chosen 15th from
+			// today's day, so that only today's day decides the month.
+			DateTime today = DateTime.Today;
+			bool toCome = today.Day < 15;
+			var version = new Option.Version { Frequency = Option.VersionCheck.Frequency.EVERY_MONTH, NextDay = 15 };
+			version.NextCheckDate = new DateTime(today.Year, today.Month, toCome ? 16 : 14);
+			version.UpdateNextCheckDate();
+
+			DateTime month = toCome ? today : today.AddMonths(1);
+			Assert.Equal(new DateTime(month.Year, month.Month, 15), version.NextCheckDate);
+		}
+
+		[Fact]
 		public void AMissingFileLeavesTheDefaults()
 		{
 			var config = new Option.Config();

@@ -26,6 +26,7 @@ namespace MetMotMk.Tests
 
 			Assert.Empty(App.Answer(() => App.Call(form, "Open_Project", file)));
 			TimeLine timeline = App.Field<TimeLine>(form, "timeline");
+			Assert.Same(timeline, App.Field<TimeLine>(App.Field<TimeLineForm>(form, "frmTimeLine"), "timeline"));
 			Assert.Equal(2, timeline.Models.Count);
 			var pattern = (Pattern)((Model)timeline.Models[1]).Patterns[0];
 			Assert.Equal(new[] { 4, 1920, 2400 }, new[] { pattern.Repeat, pattern.Begin.GlobalTick, pattern.End.GlobalTick });
@@ -50,6 +51,15 @@ namespace MetMotMk.Tests
 			Assert.Equal(new[] { "プロジェクトの読込" }, captions);
 			Assert.Same(before, App.Field<TimeLine>(form, "timeline"));
 			Assert.True(App.Field<ToolStripMenuItem>(form, "menuItemSaveProject").Enabled);
+
+			string plain = Path.GetTempFileName();
+			File.WriteAllText(plain, "not a project\n");
+			string message = null;
+			// Mono's message box keeps its text in msgbox_text.
+			App.Answer(() => App.Call(form, "Open_Project", plain), box => { message = App.Field<string>(box, "msgbox_text"); box.Close(); });
+			Assert.StartsWith(plain + "\n1行目: ", message);
+			Assert.Null(App.Field<string>(form, "ProjectFileName"));
+			Assert.Equal("Metronome Motion Maker - 新規プロジェクト", form.Text);
 			App.Close(form);
 		}
 	}

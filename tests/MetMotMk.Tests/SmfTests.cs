@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MetMotMk.Tests
@@ -122,6 +124,53 @@ namespace MetMotMk.Tests
 			// A variable-length number running on past the end of the last track.
 			string runOn = Write(0, 480, new byte[] { 0x00, 0x90, 0x3C, 0x64, 0x81 });
 			Assert.Throws<Exception>(() => new SMF.File().Open(runOn));
+		}
+
+		// ファイル > 新規 > SMF読込, with path typed into Mono's file dialog (its parts are private
+		// fields of FileDialog) and its open button clicked.
+		static List<string> OpenSmf(Form1 form, string path)
+		{
+			FileDialog files = App.Field<OpenFileDialog>(form, "openFileDialog1");
+			var members = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			return App.Answer(() => App.Call(form, "Open_SMF"), dialog =>
+			{
+				((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", members).GetValue(files)).Text = path;
+				((Button)typeof(FileDialog).GetField("openSaveButton", members).GetValue(files)).PerformClick();
+			});
+		}
+
+		[Fact]
+		public void ASecondSongReplacesTheTimelineAndAFailedReadLeavesNoMotionToSave()
+		{
+			Form1 form = App.Start();
+			OpenSmf(form, Song());
+			OpenSmf(form, Write(1, 96, new byte[] { 0x60, 0xFF, 0x2F, 0x00 }));
+
+			TimeLine timeline = App.Field<TimeLine>(form, "timeline");
+			Assert.Equal(96, timeline.smf.Header.DeltaTime);
+			Assert.Same(timeline, App.Field<TimeLine>(App.Field<TimeLineForm>(form, "frmTimeLine"), "timeline"));
+
+			string text = Path.GetTempFileName();
+			File.WriteAllText(text, "This is not a MIDI file.");
+			Assert.Equal("エラー", OpenSmf(form, text).Last());
+			Assert.False(App.Field<ToolStripMenuItem>(form, "menuItemSaveVMD").Enabled);
+			App.Close(form);
+		}
+
+		[Fact]
+		public void AddCarriesTicksIntoTheNextBeat()
+		{
+			var smf = new SMF.File();
+			smf.Open(Song());
+			var pos = new SMF.Position(smf);
+			pos.GlobalTick = 1920 + 401;
+			var step = new SMF.Position { Measure = 0, Beat = 0, Tick = 100 };
+			pos.Add(step);
+			Assert.Equal("2:2:021", pos.ToString());
+
+			step.Tick = 459;
+			pos.Add(step);
+			Assert.Equal(new object[] { "2:3:000", 2880 }, new object[] { pos.ToString(), pos.GlobalTick });
 		}
 
 		internal static int[] Ticks(System.Collections.ArrayList tempos)

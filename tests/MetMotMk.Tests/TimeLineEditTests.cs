@@ -1,12 +1,13 @@
 using System;
 using System.Collections;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MetMotMk.Tests
 {
 	/// <summary>
 	/// The timeline window's edits, run through Form1.Exec with the timeline window as their form,
-	/// then undone and redone.
+	/// then undone and redone, and the window's handlers that lead to them.
 	/// </summary>
 	public class TimeLineEditTests : IDisposable
 	{
@@ -42,6 +43,19 @@ namespace MetMotMk.Tests
 		Editor.Operation Internal(string name, params object[] args)
 		{
 			return (Editor.Operation)Activator.CreateInstance(typeof(Edit.AddModel).Assembly.GetType("MetMotMk.Edit." + name), args);
+		}
+
+		void Click(int x, int y)
+		{
+			var e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+			App.Call(timelineForm, "picTimeLine_MouseDown", null, e);
+			App.Call(timelineForm, "picTimeLine_MouseUp", null, e);
+		}
+
+		void Key(Keys keys)
+		{
+			App.Field<SplitContainer>(timelineForm, "splitTimeLine").Focus();
+			App.Call(timelineForm, "ProcessCmdKey", new Message(), keys);
 		}
 
 		SelectedPatterns Selection()
@@ -102,9 +116,8 @@ namespace MetMotMk.Tests
 		public void TheRightArrowPastTheEndLengthensTheSong()
 		{
 			var end = (SMF.Event)timeline.smf.Tracks[0].Events[2];
-			App.Field<System.Windows.Forms.SplitContainer>(timelineForm, "splitTimeLine").Focus();
 			App.Field<SMF.Position>(timelineForm, "position").GlobalTick = 15360;
-			App.Call(timelineForm, "ProcessCmdKey", new System.Windows.Forms.Message(), System.Windows.Forms.Keys.Right);
+			Key(Keys.Right);
 			int length = timeline.smf.MaxTick;
 
 			Assert.True(length > 15360);
@@ -113,6 +126,78 @@ namespace MetMotMk.Tests
 			Assert.Equal(new[] { 15360, 15360 }, new[] { timeline.smf.MaxTick, end.GlobalTick });
 			form.Redo();
 			Assert.Equal(new[] { length, length }, new[] { timeline.smf.MaxTick, end.GlobalTick });
+		}
+	
+		[Fact]
+		public void WithTheGridOnRightGoesToTheNextGridLine()
+		{
+			App.Field<ToolStripComboBox>(timelineForm, "toolCmdGrid").SelectedIndex = 2;
+			App.Field<ToolStripButton>(timelineForm, "toolBtnGrid").CheckState = CheckState.Checked;
+			var position = App.Field<SMF.Position>(timelineForm, "position");
+			position.GlobalTick = 119;
+			Key(Keys.Right);
+			Assert.Equal(120, position.GlobalTick);
+			Key(Keys.Right);
+			Assert.Equal(240, position.GlobalTick);
+		}
+
+		[Fact]
+		public void ZoomedInSelectionsFollowThePatternsAsDrawn()
+		{
+			App.Call(timelineForm, "ZoomTimeLine", 2.0);
+			Key(Keys.Right | Keys.Shift | Keys.Control);
+			Key(Keys.Right | Keys.Shift | Keys.Control);
+			Key(Keys.Right | Keys.Shift | Keys.Control);
+			Key(Keys.Right | Keys.Shift | Keys.Control);
+			Assert.True(pattern.Selected);
+
+			// A rubber band on empty space right of the pattern.
+			App.Call(timelineForm, "picTimeLine_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, pattern.Right + 200, pattern.Top + 5, 0));
+			App.Call(timelineForm, "picTimeLine_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, pattern.Right + 220, pattern.Top + 10, 0));
+			Assert.False(pattern.Selected);
+			App.Call(timelineForm, "picTimeLine_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, pattern.Right + 220, pattern.Top + 10, 0));
+		}
+
+		[Fact]
+		public void ACutPatternIsNotMovedBackAndDeleteDeletes()
+		{
+			pattern.Repeat = 1;
+			pattern.UpdateRectangle();
+			Pattern second = pattern.Copy(), third = pattern.Copy();
+			second.Begin.GlobalTick += 1920;
+			second.End.GlobalTick += 1920;
+			third.Begin.GlobalTick += 3840;
+			third.End.GlobalTick += 3840;
+			model.AddPattern(second);
+			model.AddPattern(third);
+			timeline.UpdatePatternRectangles();
+
+			Click(second.Left + 2, second.Top + 5);
+			App.Call(timelineForm, "menuItemCutPattern_Click", null, EventArgs.Empty);
+			App.Call(timelineForm, "menuItemViewMoveToBottom_Click", null, EventArgs.Empty);
+			Assert.Equal(new object[] { pattern, third }, model.Patterns.ToArray());
+
+			Click(pattern.Left + 2, pattern.Top + 5);
+			Assert.Empty(App.Answer(() => App.Call(timelineForm, "menuItemEditDeletePattern_Click", null, EventArgs.Empty)));
+			Assert.Equal(new object[] { third }, model.Patterns.ToArray());
+		}
+	}
+
+	public class NoLaneChosenTests
+	{
+		[Fact]
+		public void TheEditMenuCtrlAAndAClickOnTheTopRowsWorkBeforeALaneIsChosen()
+		{
+			Form1 form = MidiDataTests.NewSong();
+			TimeLineForm timelineForm = App.Field<TimeLineForm>(form, "frmTimeLine");
+			Assert.Null(App.Field<Model>(timelineForm, "selectedModel"));
+
+			App.Call(form, "menuItemEdit_MouseDown", null, null);
+			App.Call(timelineForm, "TimeLineForm_KeyDown", timelineForm, new KeyEventArgs(Keys.Control | Keys.A));
+			App.Call(timelineForm, "picTimeLine_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 0, 0));
+			App.Call(timelineForm, "picTimeLine_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 0, 0));
+			Assert.Null(App.Field<Model>(timelineForm, "selectedModel"));
+			App.Close(form);
 		}
 	}
 }

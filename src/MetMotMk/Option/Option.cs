@@ -503,8 +503,7 @@ namespace MetMotMk.Option
 				this.NextCheckDate = new DateTime(Temp.Year,Temp.Month,Temp.Day);
 			} else if (this.Frequency == VersionCheck.Frequency.EVERY_MONTH)
 			{
-				// The day is compared against the stored next check date, not against today.
-				iToday = this.NextCheckDate.Day;
+				iToday = Temp.Day;
 				iNextItem = this.NextDay;
 				if (iNextItem <= iToday) 
 				{
