@@ -45,7 +45,8 @@ namespace MetMotMk.Tests
 			return (Editor.Operation)Activator.CreateInstance(typeof(Edit.AddModel).Assembly.GetType("MetMotMk.Edit." + name), args);
 		}
 
-		void Click(int x, int y)
+		// A left click on the timeline picture.
+		internal static void Click(TimeLineForm timelineForm, int x, int y)
 		{
 			var e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
 			App.Call(timelineForm, "picTimeLine_MouseDown", null, e);
@@ -172,12 +173,12 @@ namespace MetMotMk.Tests
 			model.AddPattern(third);
 			timeline.UpdatePatternRectangles();
 
-			Click(second.Left + 2, second.Top + 5);
+			Click(timelineForm, second.Left + 2, second.Top + 5);
 			App.Call(timelineForm, "menuItemCutPattern_Click", null, EventArgs.Empty);
 			App.Call(timelineForm, "menuItemViewMoveToBottom_Click", null, EventArgs.Empty);
 			Assert.Equal(new object[] { pattern, third }, model.Patterns.ToArray());
 
-			Click(pattern.Left + 2, pattern.Top + 5);
+			Click(timelineForm, pattern.Left + 2, pattern.Top + 5);
 			Assert.Empty(App.Answer(() => App.Call(timelineForm, "menuItemEditDeletePattern_Click", null, EventArgs.Empty)));
 			Assert.Equal(new object[] { third }, model.Patterns.ToArray());
 		}
@@ -194,8 +195,7 @@ namespace MetMotMk.Tests
 
 			App.Call(form, "menuItemEdit_MouseDown", null, null);
 			App.Call(timelineForm, "TimeLineForm_KeyDown", timelineForm, new KeyEventArgs(Keys.Control | Keys.A));
-			App.Call(timelineForm, "picTimeLine_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 0, 0));
-			App.Call(timelineForm, "picTimeLine_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 0, 0));
+			TimeLineEditTests.Click(timelineForm, 100, 0);
 			Assert.Null(App.Field<Model>(timelineForm, "selectedModel"));
 			App.Close(form);
 		}
