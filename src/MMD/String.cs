@@ -23,6 +23,7 @@ namespace MMD
             else
             {
                 str = new String(m_strString);
+                str.m_length = m_length;
             }
 
             return str;

@@ -264,19 +264,20 @@ namespace MMD.VMD
         /// </summary>
         public void Save(string ptrFileName)
         {
-            FileStream file = null;
             BinaryWriter bwBinaryWriter = null;
             var boneTag = default(MMD.VMD.Bone);
             var morphTag = default(MMD.VMD.Morph);
-            file = new FileStream(ptrFileName, FileMode.Create);
+            // using closes the stream also when a write throws.
+            using FileStream file = new FileStream(ptrFileName, FileMode.Create);
             bwBinaryWriter = new BinaryWriter(file);
             bwBinaryWriter.Write(MMD.VMD.Header.FileType);
             bwBinaryWriter.Write(this.Header.ModelName.GetByte());
+            // The bone count is written even when it is 0, so that the morph count follows it.
+            bwBinaryWriter.Write(this.Bone.Count);
             if (this.Bone.Count > 0)
             {
-                // Count as a 4-byte int, followed by fixed-size records: a 15-byte name, the
-                // frame, 3 position floats, 4 rotation floats, and the 64-byte block.
-                bwBinaryWriter.Write(this.Bone.Count);
+                // Fixed-size records: a 15-byte name, the frame, 3 position floats, 4 rotation
+                // floats, and the 64-byte block.
                 for (int i = 0, loopTo = this.Bone.Count - 1; i <= loopTo; i++)
                 {
                     boneTag = (MMD.VMD.Bone)this.Bone[i];

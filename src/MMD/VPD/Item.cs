@@ -23,7 +23,7 @@ namespace MMD.VPD
         {
             Item item;
             item = new Item();
-            item.FileName = this.FileName;
+            item.file = this.file;
             item.ModelName = this.ModelName.Copy();
             item.Poses = new ArrayList();
             for (int i = 0, loopTo = this.Poses.Count - 1; i <= loopTo; i++)
