@@ -63,14 +63,14 @@ namespace SMF
             varLengthData = 0;
             while (true)
             {
-                // The byte is added before the end check, so a value whose continuation runs to
-                // the end of the track throws instead of reading past it.
-                varLengthData = (varLengthData << 7) + (this.m_bytData[this.m_nTrackPos[nTrack]] & 0x7F);
+                // The end check comes before the byte is read, so a value whose continuation runs
+                // to the end of the track throws instead of reading past it.
                 if (this.EOF(nTrack))
                 {
                     throw new Exception("データが異常です。");
                 }
-                else if ((this.m_bytData[this.m_nTrackPos[nTrack]] & 0x80) == 0)
+                varLengthData = (varLengthData << 7) + (this.m_bytData[this.m_nTrackPos[nTrack]] & 0x7F);
+                if ((this.m_bytData[this.m_nTrackPos[nTrack]] & 0x80) == 0)
                 {
                     this.m_nTrackPos[nTrack] = this.m_nTrackPos[nTrack] + 1;
                     break;
@@ -117,15 +117,7 @@ namespace SMF
                     this.Tracks[nTrack] = new Track();
                     this.Tracks[nTrack].Pos = this.m_nPos;
                     this.Tracks[nTrack].Length = length;
-                    try
-                    {
-                        this.ReadEvents(nTrack);
-                    }
-                    catch (IndexOutOfRangeException)
-                    {
-                        // A variable-length number that runs on past the end of the file.
-                        throw new Exception(CutShort);
-                    }
+                    this.ReadEvents(nTrack);
                     nTrack++;
                 }
                 this.m_nPos += length;

@@ -55,7 +55,8 @@ namespace SMF
         {
             int TickLen;
             int deltaTime;
-            deltaTime = this.smf.Header.DeltaTime;
+            // Without a File, such as a repeat step, the tick is not padded.
+            deltaTime = this.smf is object ? this.smf.Header.DeltaTime : 0;
             TickLen = deltaTime.ToString().Length;
             // Pads the tick to as many digits as DeltaTime has. For example, with DeltaTime 480,
             // measure 1 beat 1 tick 5 prints "1:1:005".
@@ -441,7 +442,7 @@ namespace SMF
                     }
             }
 
-            Debug.Assert(this.smf is object && this.smf.BeatChanges.Count > 0 && this.BeatInfo.dd != 0, string.Format("smf != nullptr で拍子変更テーブルが空でない({0})とき、拍子の分母がゼロになるのはおかしい。({1}; {2}:{3}:{4})", this.smf.BeatChanges.Count, this.m_GlobalTick, this.m_Measure, this.m_Beat, this.m_Tick));
+            Debug.Assert(this.smf is null || this.smf.BeatChanges.Count == 0 || this.BeatInfo.dd != 0, string.Format("smf != nullptr で拍子変更テーブルが空でない({0})とき、拍子の分母がゼロになるのはおかしい。({1}; {2}:{3}:{4})", this.smf.BeatChanges.Count, this.m_GlobalTick, this.m_Measure, this.m_Beat, this.m_Tick));
         }
 
         /// <summary>

@@ -171,6 +171,8 @@ namespace MetMotMk.Tests
 			step.Tick = 459;
 			pos.Add(step);
 			Assert.Equal(new object[] { "2:3:000", 2880 }, new object[] { pos.ToString(), pos.GlobalTick });
+			// A step has no song to pad its tick to.
+			Assert.Equal("0:0:459", step.ToString());
 		}
 
 		internal static int[] Ticks(System.Collections.ArrayList tempos)
