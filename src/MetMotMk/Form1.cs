@@ -1560,12 +1560,12 @@ namespace MetMotMk
 			int i;
 			Model m = null;
 			Pattern p;
-			StreamWriter sw = null;
 			object[] args;
 
 			this.Cursor = Cursors.WaitCursor;
 
-			sw = new StreamWriter(ProjectFileName,false,System.Text.Encoding.GetEncoding("Shift_JIS"));
+			// using closes the file also when a write throws.
+			using StreamWriter sw = new StreamWriter(ProjectFileName,false,System.Text.Encoding.GetEncoding("Shift_JIS"));
 			// The project is a hand-written XML-like text in Shift_JIS. Values are not escaped, so
 			// names containing quotes or angle brackets end up as is in the output.
 			sw.WriteLine("<Format Name=\"{0}\" Version=\"{1}\"/>", "Metronome Motion Maker Project", "1.2");
@@ -1630,7 +1630,7 @@ namespace MetMotMk
 						for(int k=0;k<p.vpd.Poses.Count;k++)
 						{
 							MMD.Pose pose = (MMD.Pose)p.vpd.Poses[k];
-							args = new object[7];
+							args = new object[8];
 							args[0] = pose.Trans.X;
 							args[1] = pose.Trans.Y;
 							args[2] = pose.Trans.Z;
@@ -1638,7 +1638,8 @@ namespace MetMotMk
 							args[4] = pose.Rot.Y;
 							args[5] = pose.Rot.Z;
 							args[6] = pose.Rot.W;
-							sw.WriteLine("        <Bone Name=\"" + pose.Name + "\" Trans=\"{0},{1},{2}\" Rot=\"{3},{4},{5},{6}\"/>",args);
+							args[7] = pose.Name;
+							sw.WriteLine("        <Bone Name=\"{7}\" Trans=\"{0},{1},{2}\" Rot=\"{3},{4},{5},{6}\"/>",args);
 						}
 						sw.WriteLine("      </VPD>");
 					}
@@ -1958,8 +1959,8 @@ namespace MetMotMk
 				webStream = webResponse.GetResponseStream();
 				sr = new StreamReader(webStream);
 				// The first response line is the server's serial number. Only a larger value reads
-				// a second line, passed to the dialog as zip. Any exception other than
-				// WebException, including bad number formats, is not caught here.
+				// a second line, passed to the dialog as zip. A missing or bad number shows the
+				// error box, as a failed request does.
 				int ServerVersion = int.Parse(sr.ReadLine());
 				if(ServerVersion > appver.Serial)
 				{
@@ -1985,7 +1986,7 @@ namespace MetMotMk
 				config.Version.UpdateNextCheckDate();
 				config.Save(ConfigFileName);
 			}
-			catch(System.Net.WebException web)
+			catch(Exception web) when (web is System.Net.WebException || web is ArgumentNullException || web is FormatException || web is OverflowException)
 			{
 				MessageBox.Show(web.Message,"エラー");
 			}

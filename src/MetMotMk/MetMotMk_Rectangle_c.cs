@@ -212,12 +212,15 @@ namespace MetMotMk {
             if (this.Left < 0) {
                 this.Left = pattern.Left;
             } else if (pattern.Left < this.Left) {
+                // 幅を先に広げて、右端を動かさない
+                this.Width = this.Right - pattern.Left;
                 this.Left = pattern.Left;
             }
 
             if (this.Top < 0) {
                 this.Top = pattern.Top;
             } else if (pattern.Top < this.Top) {
+                this.Height = this.Bottom - pattern.Top;
                 this.Top = pattern.Top;
             }
 
@@ -247,6 +250,9 @@ namespace MetMotMk {
                 for (int i = 1; i < this.Patterns.Count; i++) {
                     UpdateRectangle(GetPatternAt(i));
                 }
+            } else {
+                // 空になったら矩形の範囲もクリア
+                this.Clear();
             }
 
         }

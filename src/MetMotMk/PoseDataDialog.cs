@@ -118,6 +118,8 @@ namespace MetMotMk
 
 			this.btnReload.Enabled = false;
 			this.btnOk.Enabled = false;
+			// OK closes the dialog from btnOk_Click only when the numbers can be read.
+			this.btnOk.DialogResult = DialogResult.None;
 			this.pattern = new Pattern();
 			// OK stays disabled until a pose file has been read and listed, so a pattern cannot be
 			// accepted without pose data.
@@ -778,12 +780,19 @@ namespace MetMotMk
 		}
 
 		private void btnOk_Click(object sender, System.EventArgs e) {
+			// ずらす数と繰り返し回数が整数でなければ、知らせて閉じない
+			int number;
+			foreach (TextBox box in new TextBox[] { this.txtBeginShiftTick, this.txtBeginShiftFrame, this.txtEndShiftTick, this.txtEndShiftFrame, this.txtRepeat }) {
+				if (!int.TryParse(box.Text, out number)) {
+					MessageBox.Show("ずらす数と繰り返し回数には整数を入力してください。", this.Text);
+					return;
+				}
+			}
 			// 開始位置を格納
 			this.pattern.Begin.Measure			= (int)this.updownBeginMeasure.Value;
 			this.pattern.Begin.Beat				= (int)this.updownBeginBeat.Value;
 			this.pattern.Begin.Tick				= (int)this.updownBeginTick.Value;
-			// The shift, shift frame and repeat text boxes must hold integers; int.Parse throws on
-			// empty or non-numeric text.
+			// The shift, shift frame and repeat text boxes hold integers, checked above.
 			this.pattern.Begin.ShiftTick		= int.Parse(this.txtBeginShiftTick.Text);
 			this.pattern.Begin.ShiftFrame		= int.Parse(this.txtBeginShiftFrame.Text);
 			// 終了位置を格納
@@ -799,6 +808,7 @@ namespace MetMotMk
 			this.pattern.Step.Beat				= (int)this.updownRepeatBeat.Value;
 			this.pattern.Step.Tick				= (int)this.updownRepeatTick.Value;
 			this.pattern.Repeat					= int.Parse(this.txtRepeat.Text);
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void updownBeginMeasure_ValueChanged(object sender, System.EventArgs e) {

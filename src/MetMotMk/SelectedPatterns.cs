@@ -37,6 +37,9 @@ namespace MetMotMk {
             // returns false then.
             e.Selected = false;
             this.Patterns.Remove(e);
+
+            // 矩形を更新
+            UpdateRectangle();
 	    }
 
         /* パターン削除 */

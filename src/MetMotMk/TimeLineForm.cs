@@ -3286,12 +3286,13 @@ namespace MetMotMk
 		private void menuItemMoveToTop_Click(object sender, System.EventArgs e)
 		{
 			// Pattern order is drawing order: the last entry is drawn on top and hit first. Both
-			// moves change the list directly, not through Exec.
+			// moves change the list of the pattern's own model directly, not through Exec; the
+			// selected lane may be another one by now.
 			if ( selectedPattern != null )
 			{
-				selectedModel.Patterns.RemoveAt(selectedPatternIndex);
-				selectedModel.AddPattern(selectedPattern);
-				selectedPatternIndex = selectedModel.Patterns.Count - 1;
+				selectedPattern.Model.Patterns.RemoveAt(selectedPatternIndex);
+				selectedPattern.Model.AddPattern(selectedPattern);
+				selectedPatternIndex = selectedPattern.Model.Patterns.Count - 1;
 				timeline.Changed = true;
 				picTimeLine.Refresh();
 			}
@@ -3301,8 +3302,8 @@ namespace MetMotMk
 		{
 			if ( selectedPattern != null )
 			{
-				selectedModel.Patterns.RemoveAt(selectedPatternIndex);
-				selectedModel.Patterns.Insert(0, selectedPattern);
+				selectedPattern.Model.Patterns.RemoveAt(selectedPatternIndex);
+				selectedPattern.Model.Patterns.Insert(0, selectedPattern);
 				selectedPatternIndex = 0;
 				timeline.Changed = true;
 				picTimeLine.Refresh();
@@ -3846,16 +3847,24 @@ namespace MetMotMk
 			{
 				newPos = new SMF.Position(this.position.smf);
 				// Input is "measure:beat:tick". Missing or empty fields keep the default of a new
-				// Position. Out-of-range values are rejected with a message and the box is reset
-				// to the current position.
+				// Position. Out-of-range values, and numbers too large to read, are rejected with
+				// a message and the box is reset to the current position.
 				posText = txtPosition.Text.Split(':');
-				if ( posText[0].Length > 0 )
-					newPos.Measure = int.Parse(posText[0]);
-				if ( posText.Length >= 2 && posText[1].Length > 0 )
-					newPos.Beat = int.Parse(posText[1]);
-				if ( posText.Length >= 3 && posText[2].Length > 0 )
-					newPos.Tick = int.Parse(posText[2]);
-				if ( newPos.Beat >= 1 && newPos.Beat <= newPos.MaxBeat && newPos.Tick >= 0 && newPos.Tick <= newPos.MaxTick && newPos.GlobalTick <= newPos.smf.MaxTick )
+				bool isNumber = true;
+				try
+				{
+					if ( posText[0].Length > 0 )
+						newPos.Measure = int.Parse(posText[0]);
+					if ( posText.Length >= 2 && posText[1].Length > 0 )
+						newPos.Beat = int.Parse(posText[1]);
+					if ( posText.Length >= 3 && posText[2].Length > 0 )
+						newPos.Tick = int.Parse(posText[2]);
+				}
+				catch ( OverflowException )
+				{
+					isNumber = false;
+				}
+				if ( isNumber && newPos.Beat >= 1 && newPos.Beat <= newPos.MaxBeat && newPos.Tick >= 0 && newPos.Tick <= newPos.MaxTick && newPos.GlobalTick <= newPos.smf.MaxTick )
 				{
 					SetPosition(newPos);
 					e.Handled = true;
@@ -3893,8 +3902,9 @@ namespace MetMotMk
 
 		private void txtPosition_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Only digits and ':' can be typed; any other key press is replaced by (char)0.
-			if ( e.KeyChar != ':' )
+			// Only digits, ':' and Backspace can be typed; any other key press is replaced by
+			// (char)0.
+			if ( e.KeyChar != ':' && e.KeyChar != '\b' )
 				if ( e.KeyChar < '0' || e.KeyChar > '9' )
 					e.KeyChar = (char)0;
 		}

@@ -182,6 +182,39 @@ namespace MetMotMk.Tests
 			Assert.Empty(App.Answer(() => App.Call(timelineForm, "menuItemEditDeletePattern_Click", null, EventArgs.Empty)));
 			Assert.Equal(new object[] { third }, model.Patterns.ToArray());
 		}
+
+		[Fact]
+		public void MoveToTopAfterUpMovesThePatternInItsOwnLane()
+		{
+			Pattern second = pattern.Copy();
+			second.Begin.GlobalTick += 7680;
+			second.End.GlobalTick += 7680;
+			model.AddPattern(second);
+			Click(timelineForm, pattern.Left + 2, pattern.Top + 5);
+			Key(Keys.Up);
+			App.Call(timelineForm, "menuItemViewMoveToTop_Click", null, EventArgs.Empty);
+
+			Assert.Equal(new object[] { second, pattern }, model.Patterns.ToArray());
+			Assert.Empty(((Model)timeline.Models[0]).Patterns);
+		}
+
+		[Fact]
+		public void TheSelectionBoxSpansItsPatternsAsTheyComeAndGo()
+		{
+			Pattern second = pattern.Copy();
+			second.Begin.GlobalTick = 0;
+			second.End.GlobalTick = 480;
+			second.Top = pattern.Top - 5;
+			second.UpdateRectangle();
+			var selection = Selection();
+			selection.AddPattern(second);
+			Assert.Equal(new[] { second.Left, second.Top, pattern.Right, pattern.Bottom }, new[] { selection.Left, selection.Top, selection.Right, selection.Bottom });
+
+			selection.RemovePattern(second);
+			Assert.Equal(new[] { pattern.Left, pattern.Top, pattern.Right, pattern.Bottom }, new[] { selection.Left, selection.Top, selection.Right, selection.Bottom });
+			selection.RemovePattern(pattern);
+			Assert.Equal(new[] { -1, -1, -1, -1 }, new[] { selection.Left, selection.Top, selection.Right, selection.Bottom });
+		}
 	}
 
 	public class NoLaneChosenTests

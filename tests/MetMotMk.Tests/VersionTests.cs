@@ -1,3 +1,8 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MetMotMk.Tests
@@ -24,6 +29,40 @@ namespace MetMotMk.Tests
 			Assert.Equal("1.3β3.4", version.ToString());
 			Assert.Equal(1301034000, version.Serial);
 			Assert.True(version.Serial < new Version { Serial = 1308000000 }.Serial);
+		}
+
+		[Fact]
+		public void AnUpdateFileThatIsNotANumberGivesTheErrorBox()
+		{
+			// The update server, reached as the proxy on this machine, answers one request.
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Task server = Task.Run(() =>
+			{
+				using (TcpClient client = listener.AcceptTcpClient())
+				using (NetworkStream stream = client.GetStream())
+				{
+					var reader = new StreamReader(stream);
+					while (!string.IsNullOrEmpty(reader.ReadLine()))
+					{
+					}
+					byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 8\r\n\r\nversion\n");
+					stream.Write(reply, 0, reply.Length);
+				}
+			});
+			Form1 form = App.Start();
+			var config = App.Field<Option.Config>(form, "config");
+			config.Version.ProxySetting = Option.Proxy.Settings.MANUAL;
+			config.Version.ProxyHost = "127.0.0.1";
+			config.Version.ProxyPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+
+			var captions = App.Answer(() => App.Call(form, "menuItemCheckVersion_Click", null, null));
+			server.Wait();
+			listener.Stop();
+
+			Assert.Equal(new[] { "エラー" }, captions);
+			Assert.Equal(Cursors.Default, form.Cursor);
+			App.Close(form);
 		}
 	}
 }

@@ -444,6 +444,10 @@ namespace MetMotMk.Edit {
 			Pattern l_pattern = null;
 			for (int p = 0; p < m_selectedPatterns.Count; p++) {
 				l_pattern = m_selectedPatterns.GetPatternAt(p);
+				// やり直しの前に選び直されていれば選択解除
+				if (l_pattern.Selected) {
+					((TimeLineForm)m_form).selectedPatterns.RemovePattern(l_pattern);
+				}
 				l_pattern.Model.Patterns.Remove(l_pattern);
 			}
 			m_timeline.Changed = true;

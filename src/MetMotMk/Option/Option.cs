@@ -230,7 +230,8 @@ namespace MetMotMk.Option
 			set
 			{
 				m_FontColor = value;
-				// Each colour assignment replaces the brush with a new one.
+				// Each colour assignment disposes of the brush and makes a new one.
+				m_FontBrush?.Dispose();
 				m_FontBrush = new SolidBrush(m_FontColor);
 			}
 		}
@@ -244,6 +245,7 @@ namespace MetMotMk.Option
 			set
 			{
 				m_ForeColor = value;
+				m_ForeBrush?.Dispose();
 				m_ForeBrush = new SolidBrush(m_ForeColor);
 			}
 		}
@@ -257,6 +259,7 @@ namespace MetMotMk.Option
 			set
 			{
 				m_BackColor = value;
+				m_BackBrush?.Dispose();
 				m_BackBrush = new SolidBrush(m_BackColor);
 			}
 		}
@@ -504,13 +507,14 @@ namespace MetMotMk.Option
 			} else if (this.Frequency == VersionCheck.Frequency.EVERY_MONTH)
 			{
 				iToday = Temp.Day;
-				iNextItem = this.NextDay;
+				// A day missing from the month, such as 31 in a 30-day month, stands for its
+				// last day.
+				iNextItem = Math.Min(this.NextDay, DateTime.DaysInMonth(Temp.Year,Temp.Month));
 				if (iNextItem <= iToday) 
 				{
 					Temp = Temp.AddMonths(1);
+					iNextItem = Math.Min(this.NextDay, DateTime.DaysInMonth(Temp.Year,Temp.Month));
 				}
-				// The day is taken from NextDay as it stands. A day missing from that month, such
-				// as 31 in a 30-day month, makes the DateTime constructor throw.
 				this.NextCheckDate = new DateTime(Temp.Year,Temp.Month,iNextItem);
 			}
 		}
